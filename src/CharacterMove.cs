@@ -34,6 +34,9 @@ public class CharacterMove : MonoBehaviour
 	float gatherTime;
 	public GameObject water_detect_effect;
 
+	bool magnet;
+	Vector3 magnetPos;
+
 	float tempaddWind;
 	float windAddPower;// 장비 착용시 침투수치
 	public float windPower;// 실제 바람수치
@@ -163,6 +166,9 @@ public class CharacterMove : MonoBehaviour
 					characterRigid.AddForce (Vector3.left * windPower);
 				} else if (rightWind) { // 오른쪽 바람을 맞을 때
 					characterRigid.AddForce (Vector3.right * windPower);
+				}
+				if (magnet) { // UFO 자석: 빔의 x 쪽으로, 가까이서는 약하게
+					characterRigid.AddForce (Vector3.right * Mathf.Clamp (magnetPos.x - forceZeroPosition.x, -1f, 1f) * windPower);
 				}
 
 				// Below y -14 the sprite is drawn behind (order 0). OnEnable and hitting BoatBody
@@ -315,6 +321,28 @@ public class CharacterMove : MonoBehaviour
 		}
 	}
 	
+	/// <summary>
+	/// Magnetic UFO: pulled toward the beam's x until MagnetRelease.
+	/// </summary>
+	void MagneticUFO (Vector3 beamPos)
+	{
+		magnet = true;
+		magnetPos = beamPos;
+	}
+
+	void MagnetRelease ()
+	{
+		magnet = false;
+	}
+
+	/// <summary>
+	/// Flow UFO: floats free of gravity while true.
+	/// </summary>
+	void FlowedUFO (bool isFlow)
+	{
+		characterRigid.useGravity = !isFlow;
+	}
+
 	void UfoCatchProcess ()
 	{
 		// Kinematic stops physics from moving the body, so FixedUpdate moves it by hand while

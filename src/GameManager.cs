@@ -704,6 +704,11 @@ public class GameManager : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		// The test panel's flags start their weather once.
+		if(snow){ snow = false; StartCoroutine("ChangeToSnow"); }
+		if(rain){ rain = false; StartCoroutine("ChangeToRain"); }
+		if(storm){ storm = false; StartCoroutine("ChangeToStorm"); }
+
 		if(oneTimeGameStart&&TempstaticMemory.isGameStart)
 		{
 			Boat_rigid.isKinematic = false;

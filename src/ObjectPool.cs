@@ -368,7 +368,7 @@ public class ObjectPool : MonoBehaviour
     /// When the list is empty it builds a new batch and calls itself again; a buffer value below
     /// zero creates nothing, and the call then never stops recursing.
     /// </summary>
-    public GameObject GetObjectWithType(string type, Transform parent)
+    public GameObject GetObjectWithType(string type, Transform parent = null)
     {
 
         GameObject obj = null;
@@ -421,13 +421,12 @@ public class ObjectPool : MonoBehaviour
                 }
                 break;
             case "UFO":
-                // The UFO is created but not assigned to obj, so this case returns null to the
-                // caller.
+                // A fresh UFO every time; UFOs are never pooled.
                 GameObject UFO = GameObject.Instantiate(eachObjects_UFO[0]);
                 UFO.name = "UFO";
                 UFO.transform.parent = parent;
                 UFO.SetActive(true);
-
+                obj = UFO;
                 break;
             case "Gift":
                 if (ObjectPooled[(int)ObjectType.GIFT].Count > 0)

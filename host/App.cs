@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Does what Unity and the device would do around the scripts: a fresh app start, the scenes, and the
+/// player's taps, keys and tilt. The host's commands and the tests both come through here.
+/// </summary>
+public static class App
+{
+	// The scripts' static fields as the app launched with them.
+	static Dictionary<FieldInfo, object> launch;
+
+	/// <summary>A fresh start of the app: no objects, the scripts' static state as at launch, PlayerPrefs read from DIR.</summary>
+	public static void Reset(RuntimePlatform platform = RuntimePlatform.Android, string dataDir = null)
+	{
+		if (dataDir != null) Environment.SetEnvironmentVariable("STANDIN_DATA", dataDir);
+		StandIn.Reset();
+		Application.platform = platform;
+		if (launch == null)
+			launch = typeof(TempstaticMemory).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+		foreach (KeyValuePair<FieldInfo, object> field in launch) field.Key.SetValue(null, field.Value);
+		Scenes.Register();
+	}
+
+	/// <summary>
+	/// Starts the app at SCENE. Loading and TotalScene start as the app does; any other scene is reached
+	/// the way the app reaches it, through the Loading scene's start-up first.
+	/// </summary>
+	public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.Android, string dataDir = null)
+	{
+		Reset(platform, dataDir);
+		if (scene != "Loading" && scene != "TotalScene") StandIn.LoadScene("Loading");
+		StandIn.LoadScene(scene);
+	}
+
+	public static string Command(string line)
+	{
+		string[] p = line.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+		string arg = p.Length > 1 ? p[1].Trim() : "";
+		try
+		{
+			switch (p[0])
+			{
+				case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); return "ok";
+				case "click": return Click(arg);
+				case "touch": return Touch(arg);
+				case "side":
+					string[] s = arg.Split(' ');
+					Side(s[0] == "left", float.Parse(s[1], CultureInfo.InvariantCulture));
+					return "ok";
+				case "tilt": StandIn.Tilt(float.Parse(arg, CultureInfo.InvariantCulture)); return "ok";
+				case "key": StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); StandIn.Step(); return "ok";
+				case "print": return Print(arg);
+				case "prefs": return Prefs(arg);
+				case "ducks": return Ducks().ToString();
+				case "scene": return Application.loadedLevelName;
+				default: return "unknown command: " + p[0];
+			}
+		}
+		catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException)
+		{
+			return "bad command: " + line;
+		}
+	}
+
+	public static void Wait(float seconds) { StandIn.Run(seconds); }
+
+	/// <summary>An active object by name or path; failing that, an inactive one.</summary>
+	public static GameObject Find(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go != null) return go;
+		string[] path = name.Split('/');
+		foreach (GameObject root in Resources.FindObjectsOfTypeAll<GameObject>())
+		{
+			if (path.Length > 1 && root.name == path[0] && root.transform.parent == null)
+			{
+				Transform t = root.transform.Find(string.Join("/", path.Skip(1)));
+				if (t != null) return t.gameObject;
+			}
+			if (path.Length == 1 && root.name == name) return root;
+		}
+		return null;
+	}
+
+	/// <summary>An NGUI click: the object must be active and have an enabled collider, as UICamera needs.</summary>
+	public static string Click(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) return name + ": no active object";
+		Collider c = go.GetComponent<Collider>();
+		if (c == null || !c.enabled) return name + ": not clickable";
+		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		StandIn.Step();
+		return "ok";
+	}
+
+	/// <summary>A tap on the object's position, seen through the main camera.</summary>
+	public static string Touch(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		if (go == null) return name + ": no active object";
+		Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+		StandIn.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
+		StandIn.Step();
+		return "ok";
+	}
+
+	/// <summary>Holds a finger on one side of the screen for that long.</summary>
+	public static void Side(bool left, float seconds)
+	{
+		Vector2 at = new Vector2(Screen.width * (left ? 0.05f : 0.95f), Screen.height * 0.5f);
+		int frames = Math.Max(1, (int)Math.Round(seconds * 30));
+		for (int i = 0; i < frames; i++)
+		{
+			StandIn.Touch(at, i == 0 ? TouchPhase.Began : TouchPhase.Stationary);
+			StandIn.Step();
+		}
+	}
+
+	public static string Print(string name)
+	{
+		GameObject go = Find(name);
+		if (go == null) return name + ": not found";
+		string text = name + ": " + (go.activeInHierarchy ? "active" : "inactive");
+		UILabel label = go.GetComponent<UILabel>();
+		if (label != null) text += ", label \"" + label.text + "\"";
+		UISprite sprite = go.GetComponent<UISprite>();
+		if (sprite != null) text += ", sprite \"" + sprite.spriteName + "\"";
+		UIProgressBar bar = go.GetComponent<UIProgressBar>();
+		if (bar != null) text += ", value " + bar.value.ToString("0.###", CultureInfo.InvariantCulture);
+		UIToggle toggle = go.GetComponent<UIToggle>();
+		if (toggle != null) text += ", toggle " + toggle.value;
+		return text + ", position " + go.transform.position;
+	}
+
+	public static string Prefs(string key)
+	{
+		if (!PlayerPrefs.HasKey(key)) return key + ": not set";
+		string s = PlayerPrefs.GetString(key, null);
+		if (s != null) return key + " = \"" + s + "\"";
+		float f = PlayerPrefs.GetFloat(key, float.NaN);
+		if (!float.IsNaN(f)) return key + " = " + f.ToString(CultureInfo.InvariantCulture);
+		return key + " = " + PlayerPrefs.GetInt(key);
+	}
+
+	public static int Ducks() { return EncryptIO.GetIntData("duck", EncryptIO.secretKey); }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>The scenes of the game, each built from the objects its scripts look up or use.</summary>
+public static class Scenes
+{
+	public static void Register()
+	{
+		StandIn.RegisterScene("Loading", StartScenes.Loading);
+		StandIn.RegisterScene("TotalScene", StartScenes.TotalScene);
+	}
+}

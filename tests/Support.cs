@@ -1,0 +1,32 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>What the tests share: a fresh data folder and a start of the app through the host.</summary>
+public static class Play
+{
+	public static string NewData(params (string key, object value)[] prefs)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "penguin-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		File.WriteAllLines(Path.Combine(dir, "PlayerPrefs.txt"), prefs.Select(p =>
+			(p.value is int ? "i" : p.value is float ? "f" : "s") + "\t" + Uri.EscapeDataString(p.key) + "\t" + Uri.EscapeDataString(Convert.ToString(p.value, System.Globalization.CultureInfo.InvariantCulture))));
+		return dir;
+	}
+
+	/// <summary>Starts the app at that scene with a data folder that has these prefs.</summary>
+	public static void Start(string scene, params (string key, object value)[] prefs)
+	{
+		App.Start(scene, RuntimePlatform.Android, NewData(prefs));
+		StandIn.SetSeed(7);
+	}
+
+	public static T Get<T>(string name) where T : Component { return App.Find(name).GetComponent<T>(); }
+	public static string Text(string name) { return Get<UILabel>(name).text; }
+	public static bool Active(string name) { GameObject go = App.Find(name); return go != null && go.activeInHierarchy; }
+	public static bool Logged(string text) { return StandIn.Log.Any(l => l.Contains(text)); }
+}
