@@ -7,5 +7,10 @@ public static class Scenes
 	{
 		StandIn.RegisterScene("Loading", StartScenes.Loading);
 		StandIn.RegisterScene("TotalScene", StartScenes.TotalScene);
+		StandIn.RegisterScene("Penguins", PenguinsScene.Build);
+		StandIn.RegisterScene("Location", LocationScene.Build);
+		StandIn.RegisterScene("Gotcha", GotchaScene.Build);
+		// The fish collection screen has no script.
+		StandIn.RegisterScene("Fish", () => Build.Camera("UICamera", null, true));
 	}
 }

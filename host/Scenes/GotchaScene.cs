@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The Gotcha scene.</summary>
+public static class GotchaScene
+{
+	public static void Build()
+	{
+	}
+}

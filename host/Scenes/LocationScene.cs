@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The Location scene.</summary>
+public static class LocationScene
+{
+	public static void Build()
+	{
+	}
+}

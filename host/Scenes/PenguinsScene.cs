@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>The Penguins scene.</summary>
+public static class PenguinsScene
+{
+	public static void Build()
+	{
+	}
+}
