@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>The Gotcha scene.</summary>
 public static class GotchaScene
 {
-	public static void Build()
+	public static void Create()
 	{
 	}
 }

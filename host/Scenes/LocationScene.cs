@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>The Location scene.</summary>
 public static class LocationScene
 {
-	public static void Build()
+	public static void Create()
 	{
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>The Penguins scene.</summary>
 public static class PenguinsScene
 {
-	public static void Build()
+	public static void Create()
 	{
 	}
 }

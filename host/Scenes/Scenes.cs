@@ -7,9 +7,9 @@ public static class Scenes
 	{
 		StandIn.RegisterScene("Loading", StartScenes.Loading);
 		StandIn.RegisterScene("TotalScene", StartScenes.TotalScene);
-		StandIn.RegisterScene("Penguins", PenguinsScene.Build);
-		StandIn.RegisterScene("Location", LocationScene.Build);
-		StandIn.RegisterScene("Gotcha", GotchaScene.Build);
+		StandIn.RegisterScene("Penguins", PenguinsScene.Create);
+		StandIn.RegisterScene("Location", LocationScene.Create);
+		StandIn.RegisterScene("Gotcha", GotchaScene.Create);
 		// The fish collection screen has no script.
 		StandIn.RegisterScene("Fish", () => Build.Camera("UICamera", null, true));
 	}
