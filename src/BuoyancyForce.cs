@@ -26,9 +26,12 @@ public class BuoyancyForce : MonoBehaviour {
 		Rigidbody body = GetComponent<Rigidbody>();
 		if (volume == null || body == null || body.isKinematic)
 			return;
+		// The points lie as far out as the body's colliders in the water reach.
 		float reach = 0;
-		foreach (Collider c in inside)
-			reach = Mathf.Max(reach, Mathf.Max(c.bounds.extents.x, c.bounds.extents.z));
+		foreach (Collider c in inside) {
+			Vector3 lo = c.bounds.min - transform.position, hi = c.bounds.max - transform.position;
+			reach = Mathf.Max(reach, Mathf.Max(Mathf.Max(-lo.x, hi.x), Mathf.Max(-lo.z, hi.z)));
+		}
 		Vector3[] sides = { Vector3.left, Vector3.right, Vector3.forward, Vector3.back };
 		foreach (Vector3 side in sides) {
 			Vector3 point = transform.position + transform.rotation * side * reach;

@@ -188,11 +188,17 @@ namespace UnityEngine
 						if (c is T && !c.destroyed) yield return (T)c;
 		}
 
+		/// <summary>How far the body's colliders reach from its position, at most.</summary>
 		internal static float Extent(Rigidbody body)
 		{
 			float r = 0;
+			Vector3 p = body.transform.position;
 			foreach (Collider c in body.GetComponentsInChildren<Collider>())
-				if (c.attachedRigidbody == body) { Vector3 e = c.bounds.extents; r = Math.Max(r, Math.Max(e.x, Math.Max(e.y, e.z))); }
+				if (c.attachedRigidbody == body)
+				{
+					Vector3 lo = c.bounds.min - p, hi = c.bounds.max - p;
+					r = Math.Max(r, Math.Max(Math.Max(Math.Abs(lo.x), Math.Abs(hi.x)), Math.Max(Math.Max(Math.Abs(lo.y), Math.Abs(hi.y)), Math.Max(Math.Abs(lo.z), Math.Abs(hi.z)))));
+				}
 			return r;
 		}
 
@@ -279,7 +285,7 @@ namespace UnityEngine
 		/// <summary>A moving body that came down onto the other collider stands on its top and slides with friction.</summary>
 		static void Rest(Collider mine, Rigidbody body, Collider other, Rigidbody otherBody, float dt)
 		{
-			if (body == null || body.isKinematic) return;
+			if (body == null || body.isKinematic || !body.useGravity) return;
 			Bounds m = mine.bounds, o = other.bounds;
 			float fall = Math.Max(0f, -(body.velocity.y - (otherBody == null ? 0 : otherBody.velocity.y))) * dt;
 			float bottomBefore = m.min.y - body.velocity.y * dt;

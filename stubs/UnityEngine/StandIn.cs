@@ -71,6 +71,7 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' (-1) couldn't be loaded because it has not been added to the build settings.");
 				return;
 			}
+			pendingScene = null;
 			World.Clear();
 			Physics.Reset();
 			Animator.pending.Clear();
