@@ -42,6 +42,8 @@ public class LocationUI : MonoBehaviour {
 		// Removing before adding keeps one handler if Start runs again on the same object.
 		UIEventListener.Get(okButton).onClick -= ButtonAction;
 		UIEventListener.Get(okButton).onClick += ButtonAction;
+		UIEventListener.Get(popupButton).onClick -= ButtonAction;
+		UIEventListener.Get(popupButton).onClick += ButtonAction;
 		
 		
 		// Duck count is read back into the shared value so the label and purchases use the stored
