@@ -137,6 +137,8 @@ public static class App
 		if (bar != null) text += ", value " + bar.value.ToString("0.###", CultureInfo.InvariantCulture);
 		UIToggle toggle = go.GetComponent<UIToggle>();
 		if (toggle != null) text += ", toggle " + toggle.value;
+		AudioSource audio = go.GetComponent<AudioSource>();
+		if (audio != null) text += ", sound " + (audio.enabled ? "on" : "off");
 		return text + ", position " + go.transform.position;
 	}
 

@@ -147,7 +147,6 @@ public class TestScreenShot : MonoBehaviour {
 			partialShare.SetPixel((int)(520 * Screen.width/557f),(int)(550 *Screen.height/1020f),new Color(255,255,255,1));
 		}	
 		partialShare.Apply();	
-		StartCoroutine(SendSystem());
 		
 		
 		
