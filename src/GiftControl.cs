@@ -317,7 +317,7 @@ public class GiftControl : MonoBehaviour {
             {
                 nextIndex = 10;
             }
-            if ((nextIndex > 10 && leftdireciton) || (nextIndex < 1 && !leftdireciton))
+            if ((nextIndex > 10 && !leftdireciton) || (nextIndex < 1 && leftdireciton))
             {
                 pool.PoolObject(gameObject);
             }

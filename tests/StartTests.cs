@@ -9,7 +9,6 @@ public class StartTests
 	{
 		Play.Start("Loading");
 		Assert.Equal("Tutorial", StandIn.Requested);
-		App.Wait(2);
 		Assert.Equal("LOADING", Play.Text("LoadingLabel"));
 		Assert.Equal("Game", TempstaticMemory.sceneName);
 		Assert.Equal(1920, Screen.height);

@@ -23,6 +23,11 @@ public static class Build
 		return Obj(name, parent, active).AddComponent<T>();
 	}
 
+	public static T Add<T>(string name, Transform parent, Vector3 localPosition, bool active = true) where T : Component
+	{
+		return Obj(name, parent, localPosition, active).AddComponent<T>();
+	}
+
 	public static UILabel Label(string name, Transform parent, string text = "", bool active = true)
 	{
 		UILabel label = Add<UILabel>(name, parent, active);

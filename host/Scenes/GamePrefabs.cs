@@ -21,7 +21,7 @@ public static class GamePrefabs
 	{
 		GameObject go = Build.Obj(name, parent);
 		Rigidbody body = go.AddComponent<Rigidbody>();
-		body.drag = 3f;
+		body.drag = 2f;
 		body.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
 		go.AddComponent<SphereCollider>().sharedMaterial = Ice();
 		GameObject sprite = Build.Obj("Body", go.transform);

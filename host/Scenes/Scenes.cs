@@ -7,6 +7,8 @@ public static class Scenes
 	{
 		StandIn.RegisterScene("Loading", StartScenes.Loading);
 		StandIn.RegisterScene("TotalScene", StartScenes.TotalScene);
+		StandIn.RegisterScene("Game", GameScene.Phone);
+		StandIn.RegisterScene("Game_pad", GameScene.Pad);
 		StandIn.RegisterScene("Penguins", PenguinsScene.Create);
 		StandIn.RegisterScene("Location", LocationScene.Create);
 		StandIn.RegisterScene("Gotcha", GotchaScene.Create);

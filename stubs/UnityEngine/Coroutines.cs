@@ -60,7 +60,8 @@ namespace UnityEngine
 				{
 					if (m.Name != name || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) continue;
 					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length != (hasArg ? 1 : 0) && !(ps.Length == 1 && ps[0].HasDefaultValue)) continue;
+					if (ps.Length == 1 && !hasArg && !ps[0].HasDefaultValue) continue;
+					// Like a message, a value given to a coroutine that takes none is dropped.
 					object[] args = ps.Length == 0 ? new object[0] : new[] { hasArg ? arg : ps[0].DefaultValue };
 					IEnumerator routine;
 					try { routine = (IEnumerator)m.Invoke(owner, args); }

@@ -282,15 +282,18 @@ namespace UnityEngine
 			if (body != null && body.gameObject != self.gameObject) World.Deliver(body.gameObject, message, arg, true);
 		}
 
-		/// <summary>A moving body that came down onto the other collider stands on its top and slides with friction.</summary>
+		/// <summary>
+		/// A falling body whose middle was above the other collider's top stands on that top (so it also
+		/// steps onto a neighbouring box a little higher) and slides with friction.
+		/// </summary>
 		static void Rest(Collider mine, Rigidbody body, Collider other, Rigidbody otherBody, float dt)
 		{
 			if (body == null || body.isKinematic || !body.useGravity) return;
 			Bounds m = mine.bounds, o = other.bounds;
 			float fall = Math.Max(0f, -(body.velocity.y - (otherBody == null ? 0 : otherBody.velocity.y))) * dt;
-			float bottomBefore = m.min.y - body.velocity.y * dt;
+			float middleBefore = m.center.y - body.velocity.y * dt;
 			float topBefore = o.max.y - (otherBody == null || otherBody.isKinematic ? 0 : otherBody.velocity.y * dt);
-			if (bottomBefore < topBefore - fall - 0.05f) return;
+			if (middleBefore < topBefore - fall) return;
 			float lift = o.max.y - m.min.y;
 			if (lift <= 0) return;
 			body.transform.position += new Vector3(0, lift, 0);
