@@ -89,10 +89,20 @@ public static class App
 		return null;
 	}
 
+	/// <summary>The first active object of that name or path that has an enabled collider, else the first active one.</summary>
+	static GameObject Tappable(string name)
+	{
+		GameObject first = GameObject.Find(name);
+		if (first == null || name.Contains("/")) return first;
+		foreach (GameObject go in Resources.FindObjectsOfTypeAll<GameObject>())
+			if (go.name == name && go.activeInHierarchy && go.GetComponents<Collider>().Any(c => c.enabled)) return go;
+		return first;
+	}
+
 	/// <summary>An NGUI click: the object must be active and have an enabled collider, as UICamera needs.</summary>
 	public static string Click(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Tappable(name);
 		if (go == null) return name + ": no active object";
 		Collider c = go.GetComponent<Collider>();
 		if (c == null || !c.enabled) return name + ": not clickable";
@@ -104,7 +114,7 @@ public static class App
 	/// <summary>A tap on the object's position, seen through the main camera.</summary>
 	public static string Touch(string name)
 	{
-		GameObject go = GameObject.Find(name);
+		GameObject go = Tappable(name);
 		if (go == null) return name + ": no active object";
 		Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
 		StandIn.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
