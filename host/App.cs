@@ -76,15 +76,12 @@ public static class App
 	{
 		GameObject go = GameObject.Find(name);
 		if (go != null) return go;
-		string[] path = name.Split('/');
-		foreach (GameObject root in Resources.FindObjectsOfTypeAll<GameObject>())
+		string[] path = name.Split(new[] { '/' }, 2);
+		foreach (GameObject any in Resources.FindObjectsOfTypeAll<GameObject>())
 		{
-			if (path.Length > 1 && root.name == path[0] && root.transform.parent == null)
-			{
-				Transform t = root.transform.Find(string.Join("/", path.Skip(1)));
-				if (t != null) return t.gameObject;
-			}
-			if (path.Length == 1 && root.name == name) return root;
+			if (any.name != path[0]) continue;
+			Transform t = path.Length == 1 ? any.transform : any.transform.Find(path[1]);
+			if (t != null) return t.gameObject;
 		}
 		return null;
 	}

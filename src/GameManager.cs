@@ -80,6 +80,7 @@ public class GameManager : MonoBehaviour {
 		TempstaticMemory.sceneName = Application.loadedLevelName;
 		TempstaticMemory.isFirstTouch = false;
 		isbuyRemoveAds = PlayerPrefs.GetInt("ADRemove")==1? true:false;
+		TempstaticMemory.isVibrateOn = PlayerPrefs.GetInt("vibrate",1)==1;
 		if(PlayerPrefs.GetInt("AppRunCount")>=3&&PlayerPrefs.GetInt("GameCount") ==0&&Heyzap.HZInterstitialAd.ChartboostIsAvailableForLocation(ChartboostSDK.CBLocation.HomeScreen.ToString())){
 			Heyzap.HZInterstitialAd.ChartboostShowForLocation(ChartboostSDK.CBLocation.HomeScreen.ToString());
 		}
@@ -715,11 +716,6 @@ public class GameManager : MonoBehaviour {
   			GameProcessing = true;
 			oneTimeGameStart = false;
 		}		
-		
-		if(Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape)){
-			TempstaticMemory.firstGameStart = true;
-			Application.Quit();
-		}
 		
 		if(TempstaticMemory.isGameStart)
 		{

@@ -102,6 +102,7 @@ public class OptionControl : MonoBehaviour {
 				{
 					PlayerPrefs.SetInt("vibrate",FALSE);	vibrateToggle.value = false;
 				}
+				TempstaticMemory.isVibrateOn = vibrateToggle.value;
 				break;
 			case "Control":
 				// "touch" 1 means touch control and 0 means accelerometer. The toggle is inverted:

@@ -123,24 +123,18 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { World.Broadcast(this, methodName, null, false, options); }
 		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { World.Broadcast(this, methodName, value, true, options); }
 
-		/// <summary>The first active object with that name, or that path from a root ("a/b").</summary>
+		/// <summary>The first active object with that name, or that path ("a/b"; "/a/b" starts at a root).</summary>
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				string[] parts = name.Trim('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in World.objects.ToArray())
-					if (!root.destroyed && root.trans.parent == null && root.name == parts[0] && root.activeInHierarchy)
-					{
-						Transform t = root.trans.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-					}
-				return null;
-			}
+			string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
 			foreach (GameObject root in World.objects.ToArray())
 				if (!root.destroyed && root.trans.parent == null)
 					foreach (Transform t in root.trans.Subtree())
-						if (t.name == name && t.gameObject.activeInHierarchy) return t.gameObject;
+					{
+						if (t.name != parts[0] || (name.StartsWith("/") && t != root.trans)) continue;
+						Transform found = parts.Length == 1 ? t : t.Find(parts[1]);
+						if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
+					}
 			return null;
 		}
 	}
