@@ -116,7 +116,7 @@ public static class GameScene
 		player.windPos.AddComponent<Animator>();
 		player.windSound = Build.Obj("WindSoundEffect", world, false);
 		player.windSound.AddComponent<AudioSource>();
-		GameObject sound = Build.Obj("Sound", world);
+		GameObject sound = Build.Obj("GameSound", world);
 		foreach (string part in new[] { "BGM", "WindSound", "MoveSound" }) Build.Add<AudioSource>(part, sound.transform, false);
 		sound.AddComponent<GameSoundControl>();
 		gm.SoundObj = sound;

@@ -191,6 +191,16 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 		}
 
+		/// <summary>The app gains or loses focus: OnApplicationFocus goes to every active behaviour.</summary>
+		public static void Focus(bool hasFocus)
+		{
+			foreach (Behaviour b in World.behaviours.ToArray())
+			{
+				MonoBehaviour mb = b as MonoBehaviour;
+				if (mb != null && mb.awoken && !mb.destroyed && mb.gameObject.activeInHierarchy) World.Call(mb, "OnApplicationFocus", hasFocus, true);
+			}
+		}
+
 		// ---- input for the coming frame ----
 		public static void Touch(Vector2 position, TouchPhase phase) { Input.queued.Add(new Touch { position = position, phase = phase }); }
 		public static void Key(KeyCode key) { Input.queuedKeys.Add(key); }
