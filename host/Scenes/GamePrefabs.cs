@@ -8,7 +8,7 @@ public static class GamePrefabs
 {
 	public static PhysicMaterial Ice()
 	{
-		return new PhysicMaterial("Ice") { dynamicFriction = 0.1f, staticFriction = 0.1f };
+		return new PhysicMaterial("Ice") { dynamicFriction = 0.03f, staticFriction = 0.03f };
 	}
 
 	public static AudioClip Clip(string name, float seconds)
@@ -91,7 +91,8 @@ public static class GamePrefabs
 		GameObject go = Build.Obj(name, parent, active);
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		box.isTrigger = true;
-		box.size = new Vector3(3, 1.5f, 3);
+		// A raft is shown at scale 1.2 and a duck at 75 (GiftControl.OnEnable); either floats about 3 wide.
+		box.size = new Vector3(3, 1.5f, 3) / (name == "Gift" ? 1.2f : 75f);
 		Rigidbody body = go.AddComponent<Rigidbody>();
 		body.isKinematic = true;
 		body.useGravity = false;
@@ -168,7 +169,8 @@ public static class GamePrefabs
 	/// <summary>
 	/// The floe: a body that floats once the game starts, its three islands (two numbered pieces and the
 	/// final slab each), and the two places the predator strikes. It is turned a quarter round, so its
-	/// local z runs along the screen and a tilt shows in its local x angle, which GameManager reads.
+	/// local z runs along the screen and a tilt shows in its local x angle, which GameManager reads; the ice
+	/// lies 10 units back (world z 7 to 13), behind the road where gifts, ducks and mines float.
 	/// </summary>
 	public static GameObject Boat(Transform parent, out Transform leftPosition, out Transform rightPosition)
 	{
@@ -191,7 +193,7 @@ public static class GamePrefabs
 			for (int i = 0; i < 3; i++)
 			{
 				GameObject piece = Build.Obj(parts[i], land.transform, new Vector3(0, 0, -6 + 6 * i));
-				GameObject chunk = Build.Obj("chunk", piece.transform, new Vector3(0, 1.5f, 0));
+				GameObject chunk = Build.Obj("chunk", piece.transform, new Vector3(-10, 1.5f, 0));
 				MeshCollider mesh = chunk.AddComponent<MeshCollider>();
 				mesh.sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(6, 1, 6)) };
 				mesh.sharedMaterial = Ice();

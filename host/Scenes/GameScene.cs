@@ -40,9 +40,9 @@ public static class GameScene
 		// The sea, the road and the flock.
 		Transform left, right;
 		WaterRoad road = GamePrefabs.Sea(world, out left, out right);
-		Build.Obj("CenterPosition", world, new Vector3(0, 1, 0));
+		Build.Obj("CenterPosition", world, new Vector3(0, 1, 10));
 		PlayerControl player = Build.Add<PlayerControl>("Player", world, false);
-		player.transform.localPosition = new Vector3(0, 2.5f, 0);
+		player.transform.localPosition = new Vector3(0, 2.5f, 10);
 		player.createCount = 5;
 		GamePrefabs.Road floating = new GamePrefabs.Road { road = road, left = left, right = right, player = player };
 
@@ -81,7 +81,7 @@ public static class GameScene
 		gm.fishCreate.AddComponent<CreateFishControl>();
 		gm.mineCreate = Build.Obj("Mine", world);
 		gm.mineCreate.AddComponent<CreateFishControl>();
-		gm.UfoCreate = Build.Obj("UfoCreate", world, new Vector3(0, 0, 12.2f));
+		gm.UfoCreate = Build.Obj("UfoCreate", world, new Vector3(0, 0, 22.2f));
 
 		// Hazards.
 		SharkControl shark = Build.Add<SharkControl>("Shark", world, false);
@@ -91,7 +91,7 @@ public static class GameScene
 		shark.rotatePos = Build.Obj("RotatePos", world, new Vector3(0, -13, 30)).transform;
 		shark.startPos = Build.Obj("StartPos", world, new Vector3(-3.8f, -13, 44.5f)).transform;
 		gm.shark = shark;
-		BearControl bear = Build.Add<BearControl>("Bear", world, new Vector3(0, 2, 3));
+		BearControl bear = Build.Add<BearControl>("Bear", world, new Vector3(0, 2, 10));
 		bear.bearObj = new[] { Build.Obj("BearSleep", bear.transform, false), Build.Obj("BearWake", bear.transform, false), Build.Obj("BearAttack", bear.transform, false) };
 		bear.pandaObj = new GameObject[0];
 		bear.leftBearAttack = Build.Obj("LeftBearAttack", bear.transform, new Vector3(-5, 0, 0)).transform;
@@ -132,7 +132,7 @@ public static class GameScene
 	/// <summary>The magnet or flow UFO: it appears, starts (a clip event), and leaves after its "Touch".</summary>
 	static GameObject BigUFO(string name, Transform parent, PlayerControl player, bool magnet)
 	{
-		GameObject holder = Build.Obj(name, parent, new Vector3(0, 12, 0), false);
+		GameObject holder = Build.Obj(name, parent, new Vector3(0, 12, 10), false);
 		GameObject ship = Build.Obj(name + "Ship", holder.transform);
 		Animator animator = ship.AddComponent<Animator>();
 		StandIn.AnimatorEvent(animator, null, 1f, "StartDelayUFO");
@@ -152,7 +152,8 @@ public static class GameScene
 
 	static void UI(Transform scene, GameManager gm, MissionControl mission, TouchControl touch, PlayerControl player, SoundChecker soundChecker, Camera uiCamera, Camera gameCamera, bool pad)
 	{
-		Transform ui = Build.Obj("UIRoot", scene).transform;
+		// The UI lies where the UI camera looks, away from the game's world, so its colliders stop no tap.
+		Transform ui = Build.Obj("UIRoot", scene, new Vector3(1000, 0, 0)).transform;
 		UIManager manager = ui.gameObject.AddComponent<UIManager>();
 		gm.UI = manager;
 		player.UI = manager;
@@ -181,8 +182,8 @@ public static class GameScene
 		tracker.track_parent = tracker.transform;
 		tracker.duckCounter = hud.duckLabel.transform;
 		tracker.fishCounter = hud.fishLabel.transform;
-		hud.duckLabel.transform.localPosition = new Vector3(1000, 0.9f, 0);
-		hud.fishLabel.transform.localPosition = new Vector3(1000.4f, 0.9f, 0);
+		hud.duckLabel.transform.localPosition = new Vector3(0, 0.9f, 0);
+		hud.fishLabel.transform.localPosition = new Vector3(0.4f, 0.9f, 0);
 		touch.trackAnimate = tracker;
 
 		GameObject result = Build.Obj("ResultCount", ui, false);

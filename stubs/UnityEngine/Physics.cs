@@ -289,12 +289,13 @@ namespace UnityEngine
 		static void Rest(Collider mine, Rigidbody body, Collider other, Rigidbody otherBody, float dt)
 		{
 			if (body == null || body.isKinematic || !body.useGravity) return;
-			Bounds m = mine.bounds, o = other.bounds;
+			Bounds m = mine.bounds;
+			float top = Top(other, m.center);
 			float fall = Math.Max(0f, -(body.velocity.y - (otherBody == null ? 0 : otherBody.velocity.y))) * dt;
 			float middleBefore = m.center.y - body.velocity.y * dt;
-			float topBefore = o.max.y - (otherBody == null || otherBody.isKinematic ? 0 : otherBody.velocity.y * dt);
+			float topBefore = top - (otherBody == null || otherBody.isKinematic ? 0 : otherBody.velocity.y * dt);
 			if (middleBefore < topBefore - fall) return;
-			float lift = o.max.y - m.min.y;
+			float lift = top - m.min.y;
 			if (lift <= 0) return;
 			body.transform.position += new Vector3(0, lift, 0);
 			Vector3 v = body.velocity;
@@ -304,6 +305,20 @@ namespace UnityEngine
 			float slow = (Friction(mine) + Friction(other)) * 0.5f * -gravity.y * dt;
 			flat = flat.magnitude <= slow ? Vector3.zero : flat - flat.normalized * slow;
 			body.velocity = new Vector3(flat.x, v.y, flat.z);
+		}
+
+		/// <summary>The height of a collider's upper face above a point: a turned box's top is a slope.</summary>
+		static float Top(Collider c, Vector3 at)
+		{
+			Bounds b = c.bounds;
+			if (c.IsSphere) return b.max.y;
+			Vector3 n = c.transform.rotation * Vector3.up;
+			float half = c.LocalSize.y * 0.5f;
+			if (n.y < 0) { n = -n; half = -half; }
+			if (n.y < 0.1f) return b.max.y;
+			Vector3 face = c.transform.TransformPoint(c.LocalCenter + new Vector3(0, half, 0));
+			float y = face.y - (n.x * (at.x - face.x) + n.z * (at.z - face.z)) / n.y;
+			return Math.Min(y, b.max.y);
 		}
 
 		static bool Overlap(Collider a, Collider b)
