@@ -28,6 +28,8 @@ namespace UnityEngine
 		public static bool RewardedAdCompletes = true;
 		/// <summary>The billing stand-in answers unpaid unless a test sets this.</summary>
 		public static bool PurchasesSucceed;
+		/// <summary>The achievement progress that the sign-in service keeps, by id.</summary>
+		public static IReadOnlyDictionary<string, double> Achievements { get { return Social.progress; } }
 		/// <summary>Calls made through AndroidJavaClass/AndroidJavaObject, one line each.</summary>
 		public static readonly List<string> AndroidCalls = new List<string>();
 
