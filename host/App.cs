@@ -143,6 +143,8 @@ public static class App
 		if (label != null) text += ", label \"" + label.text + "\"";
 		UISprite sprite = go.GetComponent<UISprite>();
 		if (sprite != null) text += ", sprite \"" + sprite.spriteName + "\"";
+		SpriteRenderer art = go.GetComponent<SpriteRenderer>();
+		if (art != null) text += ", art \"" + (art.sprite != null ? art.sprite.name : "") + "\"" + (art.enabled ? "" : " (hidden)");
 		UIProgressBar bar = go.GetComponent<UIProgressBar>();
 		if (bar != null) text += ", value " + bar.value.ToString("0.###", CultureInfo.InvariantCulture);
 		UIToggle toggle = go.GetComponent<UIToggle>();

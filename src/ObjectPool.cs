@@ -491,11 +491,11 @@ public class ObjectPool : MonoBehaviour
         {
             eachObjects_Penguin[i] = Penguins.transform.GetChild(i).gameObject;
         }
-        int _maxcount = 30; //펭귄은 30개
+        int _maxcount = 32; //펭귄은 32개
         // Mask for the lowest bit only; the record is shifted instead of the mask.
         ushort _byte = 1;
         //해당 바이트 가져옴
-        ushort _byteRecord = (ushort)PlayerPrefs.GetInt("specialPenguin", 1);
+        int _byteRecord = PlayerPrefs.GetInt("specialPenguin", 1);
         for (int i = 0; i < _maxcount; i++)
         {
             // At index 19 the reading switches to the second key and starts again from its lowest

@@ -108,7 +108,7 @@ public class PlayerControl : MonoBehaviour {
                 penguin.GetComponent<Rigidbody>().useGravity = true;
             }
         }
-        Penguin_Stat.penguin_skill temp = PenguinsData.getInstance().penguin_special_skill(PlayerPrefs.GetInt("selectPenguinTeam", 0));
+        Penguin_Stat.penguin_skill temp = PenguinsData.getInstance().penguin_special_skill(TempstaticMemory.penguinTeam + 1);
         switch (temp.skill_type) {
             case 1:
                 SendChildMessage("FrictionBuff", temp.amount); break;

@@ -26,7 +26,8 @@ public static class GamePrefabs
 		go.AddComponent<SphereCollider>().sharedMaterial = Ice();
 		GameObject sprite = Build.Obj("Body", go.transform);
 		sprite.AddComponent<Animator>();
-		Build.Add<SpriteRenderer>("penguin", sprite.transform);
+		// The team's own art: the sprite is named after the penguin.
+		Build.Add<SpriteRenderer>("penguin", sprite.transform).sprite = new Sprite { name = name };
 		Build.Obj("SweatLeft", go.transform);
 		Build.Obj("SweatRight", go.transform);
 		go.AddComponent<SweatControl>();
@@ -60,7 +61,7 @@ public static class GamePrefabs
 			fish.AddComponent<BoxCollider>().size = new Vector3(2, 1, 1);
 			fish.AddComponent<AudioSource>().clip = Clip("fish", 0.5f);
 			Build.Obj("touchEffect", fish.transform, false);
-			Build.Add<SpriteRenderer>("fish", fish.transform);
+			Build.Add<SpriteRenderer>("fish", fish.transform).sprite = new Sprite { name = fish.name };
 		}
 		return fishes;
 	}
