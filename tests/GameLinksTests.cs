@@ -51,8 +51,12 @@ public class GameLinksTests
 		Game("Game", ("specialPenguin", 3), ("selectPenguinTeam", 1));
 		CharacterMove[] flock = Flock();
 		Assert.All(flock, p => Assert.StartsWith("Penguin_2_", Art(p, "Body/penguin")));
-		// Team 2's skill: weight +30%.
+		// Team 2's skill: weight +30%, once also in a run that the Start button's reload begins.
 		Assert.All(flock, p => Assert.Equal(637f, p.GetComponent<Rigidbody>().mass, 2));
+		App.Find("GameManager").SendMessage("EndSignal");
+		App.Click("Start");
+		App.Wait(0.5f);
+		Assert.All(App.Find("Player").GetComponentsInChildren<Rigidbody>(), p => Assert.Equal(637f, p.mass, 2));
 		Assert.Equal(0, StandIn.ErrorCount);
 	}
 

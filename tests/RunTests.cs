@@ -39,7 +39,7 @@ public class RunTests
 	[Fact]
 	public void StartBeginsTheRunInPlaceWithTheTeamAndItsSkill()
 	{
-		Run(("selectPenguinTeam", 3));
+		Run(("selectPenguinTeam", 2));
 		Assert.Equal(1, PlayerPrefs.GetInt("totalGameCount"));
 		Assert.True(Play.Logged("[ads] banner shown"));
 		Assert.True(Play.Active("MoveSound"));

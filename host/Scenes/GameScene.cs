@@ -36,6 +36,10 @@ public static class GameScene
 		GameManager gm = managerObject.AddComponent<GameManager>();
 		MissionControl mission = managerObject.AddComponent<MissionControl>();
 		TouchControl touch = managerObject.AddComponent<TouchControl>();
+		// The UI root comes before the flock, so a run started by a reload (UIManager.Start) reaches
+		// PlayerControl before its own Start builds the flock and starts it; the skill is given once.
+		// The UI lies where the UI camera looks, away from the game's world, so its colliders stop no tap.
+		UIManager uiManager = Build.Add<UIManager>("UIRoot", scene, new Vector3(1000, 0, 0));
 
 		// The sea, the road and the flock.
 		Transform left, right;
@@ -126,7 +130,7 @@ public static class GameScene
 		clouds.cloud_group2 = Build.Obj("CloudGroup2", clouds.transform);
 
 		// The UI.
-		UI(scene, gm, mission, touch, player, soundChecker, uiCamera, gameCamera, pad);
+		UI(uiManager, scene, gm, mission, touch, player, soundChecker, uiCamera, gameCamera);
 	}
 
 	/// <summary>The magnet or flow UFO: it appears, starts (a clip event), and leaves after its "Touch".</summary>
@@ -150,11 +154,9 @@ public static class GameScene
 		return holder;
 	}
 
-	static void UI(Transform scene, GameManager gm, MissionControl mission, TouchControl touch, PlayerControl player, SoundChecker soundChecker, Camera uiCamera, Camera gameCamera, bool pad)
+	static void UI(UIManager manager, Transform scene, GameManager gm, MissionControl mission, TouchControl touch, PlayerControl player, SoundChecker soundChecker, Camera uiCamera, Camera gameCamera)
 	{
-		// The UI lies where the UI camera looks, away from the game's world, so its colliders stop no tap.
-		Transform ui = Build.Obj("UIRoot", scene, new Vector3(1000, 0, 0)).transform;
-		UIManager manager = ui.gameObject.AddComponent<UIManager>();
+		Transform ui = manager.transform;
 		gm.UI = manager;
 		player.UI = manager;
 		mission.UI = manager;
