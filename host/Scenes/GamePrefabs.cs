@@ -59,7 +59,7 @@ public static class GamePrefabs
 			GameObject fish = Build.Obj("Fish_" + i, fishes.transform);
 			fish.AddComponent<BoxCollider>().size = new Vector3(2, 1, 1);
 			fish.AddComponent<AudioSource>().clip = Clip("fish", 0.5f);
-			Build.Obj("touchEffect", fish.transform, false);
+			Effect("touchEffect", fish.transform);
 			Build.Add<SpriteRenderer>("fish", fish.transform);
 		}
 		return fishes;
@@ -77,7 +77,7 @@ public static class GamePrefabs
 		Build.Obj("mine_blink", normal.transform).AddComponent<MeshRenderer>().enabled = false;
 		Build.Obj("mineEffect", mine.transform, false).AddComponent<AudioSource>();
 		Build.Obj("mine_touch_effect", mine.transform, false);
-		Build.Obj("touchEffect", mine.transform, false);
+		Effect("touchEffect", mine.transform);
 		Build.Obj("TutoObj", Build.Obj("Tuto", mine.transform, false).transform);
 		return mine;
 	}
@@ -96,7 +96,7 @@ public static class GamePrefabs
 		body.isKinematic = true;
 		body.useGravity = false;
 		go.AddComponent<AudioSource>().clip = Clip(name == "Gift" ? "gift" : "duck", 0.6f);
-		Build.Obj("touchEffect", go.transform, false);
+		Effect("touchEffect", go.transform);
 		Build.Obj("TutoObj", Build.Obj("Tuto", go.transform, false).transform);
 		if (name == "Gift")
 		{
@@ -131,7 +131,7 @@ public static class GamePrefabs
 		eater.size = new Vector3(2, 10, 6);
 		ufo.AddComponent<SphereCollider>().radius = 1.5f;
 		Build.Obj("beam", ufo.transform, false);
-		Build.Obj("touchEffect", ufo.transform, false);
+		Effect("touchEffect", ufo.transform);
 		Build.Obj("UFO_Broken", ufo.transform, false);
 		Build.Obj("TutoObj", Build.Obj("Tuto", ufo.transform, false).transform);
 		UFOControl control = ufo.AddComponent<UFOControl>();
@@ -151,9 +151,17 @@ public static class GamePrefabs
 	public static GameObject ClickEffect(Transform parent)
 	{
 		GameObject effect = Build.Obj("Click_Effect", parent, false);
-		Build.Obj("duck", effect.transform, false);
-		Build.Obj("fish", effect.transform, false);
+		Effect("duck", effect.transform);
+		Effect("fish", effect.transform);
 		return effect;
+	}
+
+	/// <summary>A touch effect: its clip hides it (OnEndTouch) half a second after it shows.</summary>
+	static void Effect(string name, Transform parent)
+	{
+		GameObject effect = Build.Obj(name, parent, false);
+		StandIn.AnimatorEvent(effect.AddComponent<Animator>(), null, 0.5f, "OnEndTouch");
+		effect.AddComponent<touchAnimation>();
 	}
 
 	/// <summary>A predator model: the circling "idle" and the lunging "attack".</summary>
@@ -197,6 +205,11 @@ public static class GamePrefabs
 				mesh.sharedMaterial = Ice();
 			}
 		}
+		// The part under the floe: out of the water (the floe thrown up) it keeps its rotation.
+		BoxCollider sub = Build.Obj("BoatSub", boat.transform, new Vector3(0, -1.5f, 0)).AddComponent<BoxCollider>();
+		sub.isTrigger = true;
+		sub.size = new Vector3(4, 1, 4);
+		sub.gameObject.AddComponent<BoatSubControl>();
 		leftPosition = Side("LeftPosition", boat.transform, -8);
 		rightPosition = Side("RightPosition", boat.transform, 8);
 		boat.AddComponent<BoatSelection>();

@@ -154,6 +154,7 @@ public static class GameScene
 	{
 		Transform ui = Build.Obj("UIRoot", scene).transform;
 		UIManager manager = ui.gameObject.AddComponent<UIManager>();
+		ui.gameObject.AddComponent<LabelFontChanger>();
 		gm.UI = manager;
 		player.UI = manager;
 		mission.UI = manager;
@@ -170,6 +171,7 @@ public static class GameScene
 		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
 		player.addCountLabel = hud.addCount_penguin.gameObject.AddComponent<addPenguinCount>();
 		player.plus_icon = Build.Obj("PlusIcon", hud.transform, false);
+		Build.Button("DuckButton", hud.transform).AddComponent<duckButtonControl>();
 		touch.addCountLabel = player.addCountLabel;
 		touch.addDuckLabel = hud.addCount_duck.gameObject.AddComponent<addPenguinCount>();
 		touch.addTimeLabel = Build.Label("AddTime", hud.transform, "", false).gameObject.AddComponent<addPenguinCount>();
@@ -273,6 +275,7 @@ public static class GameScene
 		test.gm = gm;
 		test.player = player;
 		test.testUFO = gm.MagNetUFO;
+		foreach (string name in new[] { "Google", "Size", "DeviceName" }) Build.Label(name, test.transform).gameObject.AddComponent<LabelTest>();
 
 		// Where achievement results arrive.
 		AchivmentCallBack achievements = Build.Add<AchivmentCallBack>("AchivmentChecker", scene);

@@ -25,10 +25,19 @@ public static class PenguinsScene
 			GameObject team = Build.Button("Penguin_" + i, panel.transform);
 			team.transform.localPosition = new Vector3(i * 200, 0, 0);
 			team.AddComponent<UICenterOnClick>();
+			AudioSource sound = team.AddComponent<AudioSource>();
+			sound.playOnAwake = false;
+			sound.clip = GamePrefabs.Clip("scroll", 0.3f);
 			Build.Label("Label", team.transform);
 			if (i > 0) Build.Sprite("Image", team.transform);
 			Build.Sprite("locked", team.transform, "", i > 0);
 		}
+		// Where the scrolled list's middle is: the team that scrolls into it plays its sound.
+		BoxCollider middle = Build.Obj("ScrollSound", ui.transform).AddComponent<BoxCollider>();
+		middle.isTrigger = true;
+		middle.size = new Vector3(100, 100, 10);
+		middle.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+		middle.gameObject.AddComponent<ScrollSoundTrigger>();
 		panel.penguinStatusPopUp = status.gameObject;
 		panel.check = Build.Sprite("check", ui.transform);
 		panel.countLabel = Build.Label("CountLabel", ui.transform);

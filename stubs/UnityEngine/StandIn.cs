@@ -118,18 +118,20 @@ namespace UnityEngine
 
 			CallStarts();
 			fixedAccumulator += Time.deltaTime;
-			float frameDelta = Time.deltaTime;
+			float frameDelta = Time.deltaTime, frameTime = Time.time;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.timeScale > 0)
 			{
 				fixedAccumulator -= Time.fixedDeltaTime;
 				Time.deltaTime = Time.fixedDeltaTime;
-				Time.fixedTime += Time.fixedDeltaTime;
+				// As in Unity, Time.time in the fixed step is Time.fixedTime.
+				Time.time = Time.fixedTime += Time.fixedDeltaTime;
 				Each("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
 				fixedStep++;
 				Coroutines.ResumeFixed();
 				Time.deltaTime = frameDelta;
 			}
+			Time.time = frameTime;
 			CallStarts();
 			Each("Update");
 			Coroutines.ResumeFrame();
