@@ -157,6 +157,7 @@ public static class GameScene
 	static void UI(UIManager manager, Transform scene, GameManager gm, MissionControl mission, TouchControl touch, PlayerControl player, SoundChecker soundChecker, Camera uiCamera, Camera gameCamera)
 	{
 		Transform ui = manager.transform;
+		ui.gameObject.AddComponent<LabelFontChanger>();
 		gm.UI = manager;
 		player.UI = manager;
 		mission.UI = manager;
@@ -173,6 +174,7 @@ public static class GameScene
 		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
 		player.addCountLabel = hud.addCount_penguin.gameObject.AddComponent<addPenguinCount>();
 		player.plus_icon = Build.Obj("PlusIcon", hud.transform, false);
+		Build.Button("DuckButton", hud.transform).AddComponent<duckButtonControl>();
 		touch.addCountLabel = player.addCountLabel;
 		touch.addDuckLabel = hud.addCount_duck.gameObject.AddComponent<addPenguinCount>();
 		touch.addTimeLabel = Build.Label("AddTime", hud.transform, "", false).gameObject.AddComponent<addPenguinCount>();
@@ -276,6 +278,7 @@ public static class GameScene
 		test.gm = gm;
 		test.player = player;
 		test.testUFO = gm.MagNetUFO;
+		foreach (string name in new[] { "Google", "Size", "DeviceName" }) Build.Label(name, test.transform).gameObject.AddComponent<LabelTest>();
 
 		// Where achievement results arrive.
 		AchivmentCallBack achievements = Build.Add<AchivmentCallBack>("AchivmentChecker", scene);
