@@ -373,9 +373,7 @@ public class TutorialManager : MonoBehaviour
 
     void IslandSmall(bool final = false)
     {
-        // stage is always 1 here, so removeIce gets 1, stage becomes 2, and the final branch never
-        // runs.
-        int stage = 1;
+        int stage = TempstaticMemory.iceStageCount;
         ice.removeIce(stage++);
         if (final && stage > 6)
             ice.removeIce(-1);

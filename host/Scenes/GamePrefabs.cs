@@ -21,6 +21,8 @@ public static class GamePrefabs
 	{
 		GameObject go = Build.Obj(name, parent);
 		Rigidbody body = go.AddComponent<Rigidbody>();
+		// The body carries the penguin's mass before CharacterMove's Start sets it (a push may come first).
+		body.mass = 490f;
 		body.drag = 2f;
 		body.constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionZ;
 		go.AddComponent<SphereCollider>().sharedMaterial = Ice();
@@ -233,10 +235,11 @@ public static class GamePrefabs
 			GameObject joint = Build.Obj("joint" + (12 + i), road.transform, new Vector3(xs[i], 0, 5.9f));
 			joint.AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 1);
 		}
-		// The end of the road for what floats rightward.
+		// The end of the road for what floats rightward. A gift raft (3.6 wide) starts clear of the joint
+		// at either end, so its first joint is one on its way.
 		Build.Obj("joint24", parent, new Vector3(14, 0, 5.9f)).AddComponent<BoxCollider>().size = new Vector3(0.5f, 1, 1);
-		left = Build.Obj("LeftRoadStarter", parent, new Vector3(12, 0, 5.9f)).transform;
-		right = Build.Obj("RightRoadStarter", parent, new Vector3(-27, 0, 5.9f)).transform;
+		left = Build.Obj("LeftRoadStarter", parent, new Vector3(11.5f, 0, 5.9f)).transform;
+		right = Build.Obj("RightRoadStarter", parent, new Vector3(-26.5f, 0, 5.9f)).transform;
 		foreach (float x in new[] { -30f, 30f })
 		{
 			BoxCollider line = Build.Obj("DieCharacterLine", parent, new Vector3(x, 0, 0)).AddComponent<BoxCollider>();

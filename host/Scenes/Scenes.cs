@@ -9,6 +9,7 @@ public static class Scenes
 		StandIn.RegisterScene("TotalScene", StartScenes.TotalScene);
 		StandIn.RegisterScene("Game", GameScene.Phone);
 		StandIn.RegisterScene("Game_pad", GameScene.Pad);
+		StandIn.RegisterScene("Tutorial", TutorialScene.Create);
 		StandIn.RegisterScene("Penguins", PenguinsScene.Create);
 		StandIn.RegisterScene("Location", LocationScene.Create);
 		StandIn.RegisterScene("Gotcha", GotchaScene.Create);

@@ -1,0 +1,119 @@
+using UnityEngine;
+
+/// <summary>
+/// The tutorial on first install: the floe, the flock, the sea and its road, the pool, the mine spawner,
+/// the shark, the camera, the HUD and the tutorial's UI (descriptions, OK button, finger pointers, the fade
+/// and the present pop-up). TutorialManager, TurorialTouch and MissionControl sit on the scene's root object,
+/// which the mines, the shark and the flock look up.
+/// </summary>
+public static class TutorialScene
+{
+	public static void Create()
+	{
+		GameObject rootObject = Build.Obj("Tutorial");
+		Transform root = rootObject.transform;
+
+		Camera gameCamera = Build.Camera("GAMECamera", root, true);
+		gameCamera.transform.localPosition = new Vector3(0, 2, -50);
+		gameCamera.orthographicSize = 17;
+		gameCamera.gameObject.AddComponent<AudioListener>();
+		SoundChecker soundChecker = gameCamera.gameObject.AddComponent<SoundChecker>();
+		GameObject sound = Build.Obj("Sound", root);
+		foreach (string part in new[] { "BGM", "WindSound", "MoveSound" }) Build.Add<AudioSource>(part, sound.transform);
+		soundChecker.soundObj = sound;
+
+		Transform prefabs = Build.Obj("Prefabs", null, false).transform;
+		ObjectPool pool = Build.Add<ObjectPool>("ObjectPool");
+		TutorialManager manager = rootObject.AddComponent<TutorialManager>();
+		TurorialTouch touch = rootObject.AddComponent<TurorialTouch>();
+		rootObject.AddComponent<MissionControl>();
+
+		// The sea, the road and the flock.
+		Transform left, right;
+		WaterRoad road = GamePrefabs.Sea(root, out left, out right);
+		Build.Obj("CenterPosition", root, new Vector3(0, 1, 0));
+		PlayerControl player = Build.Add<PlayerControl>("Player", root, new Vector3(0, 2.5f, 0));
+		player.createCount = 5;
+		// No wind blows in the tutorial; the flock only reads the wind effect's animator.
+		player.windPos = Build.Obj("WindEffect", root);
+		player.windPos.AddComponent<Animator>();
+		manager.player = player;
+		touch.player = player;
+		touch.thisCamera = gameCamera;
+
+		// The floe: no manager frees it when the run starts, so it floats from the first frame.
+		Transform leftPosition, rightPosition;
+		GameObject boat = GamePrefabs.Boat(root, out leftPosition, out rightPosition);
+		manager.Boat_rigid = boat.GetComponent<Rigidbody>();
+		manager.Boat_rigid.isKinematic = false;
+		manager.LeftPosition = leftPosition;
+		manager.RightPosition = rightPosition;
+		manager.ice = boat.transform.Find("iceCollection").GetComponent<IceControl>();
+
+		// What the pool copies.
+		GamePrefabs.Road floating = new GamePrefabs.Road { road = road, left = left, right = right, player = player };
+		pool.Penguins = GamePrefabs.Teams(prefabs);
+		pool.Fishs = GamePrefabs.Fishes(prefabs);
+		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs) };
+		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs) };
+		pool.eachObjects_Gift = new[] { GamePrefabs.Floater("Gift", prefabs, floating) };
+		pool.eachObjects_Duck = new[] { GamePrefabs.Floater("Duck", prefabs, floating) };
+		pool.eachObjects_Duck_Click = GamePrefabs.ClickEffect(prefabs);
+		pool.ObjectBuffer = new[] { 10, 10, 2, 0, 2, 2, 4 };
+		pool.penguinSpace = Build.Obj("PenguinSpace", pool.transform);
+		pool.fishSpace = Build.Obj("FishSpace", pool.transform);
+		pool.mineSpace = Build.Obj("MineSpace", pool.transform);
+		pool.UFOSpace = Build.Obj("UFOSpace", pool.transform);
+		pool.GiftSpace = Build.Obj("GiftSpace", pool.transform);
+		pool.DuckSpace = Build.Obj("DuckSpace", pool.transform);
+		pool.DuckClickSpace = Build.Obj("DuckClickSpace", pool.transform);
+
+		// The mine spawner, where the UFOs appear, and the shark.
+		manager.mineCreate = Build.Add<CreateFishControl>("Mine", root);
+		manager.UFOCreate = Build.Obj("UfoCreate", root, new Vector3(0, 0, 12.2f)).transform;
+		SharkControl shark = Build.Add<SharkControl>("Shark", root, false);
+		shark.shark = GamePrefabs.Predator("SharkModel", prefabs);
+		shark.crocodile = GamePrefabs.Predator("CrocodileModel", prefabs);
+		shark.whale = GamePrefabs.Predator("WhaleModel", prefabs);
+		shark.rotatePos = Build.Obj("RotatePos", root, new Vector3(0, -13, 30)).transform;
+		shark.startPos = Build.Obj("StartPos", root, new Vector3(-3.8f, -13, 44.5f)).transform;
+		manager.shark = shark;
+
+		// The UI.
+		Transform ui = Build.Obj("UIRoot", root).transform;
+		TutorialUIManager tutorialUI = ui.gameObject.AddComponent<TutorialUIManager>();
+		manager.Tutorial_UI = tutorialUI;
+		tutorialUI.Tutorial_GM = manager;
+		// The HUD: its clock gives the play time the spawners read; the time label stays hidden here.
+		ScoreDisplay hud = Build.Add<ScoreDisplay>("HUD", ui);
+		hud.timeLable = Build.Label("Time", hud.transform, "0");
+		hud.penGuinLabel = Build.Label("PenguinCount", hud.transform, "0");
+		hud.fishLabel = Build.Label("FishCount", hud.transform, "0");
+		hud.duckLabel = Build.Label("DuckCount", hud.transform, "0");
+		hud.addCount_duck = Build.Label("AddDuck", hud.transform, "", false);
+		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
+		touch.addCountLabel = hud.addCount_penguin.gameObject.AddComponent<addPenguinCount>();
+		player.addCountLabel = touch.addCountLabel;
+		player.plus_icon = Build.Obj("PlusIcon", hud.transform, false);
+
+		tutorialUI.TutoDescription = Build.Obj("TutoDescription", ui, false);
+		foreach (string part in new[] { "1", "2", "bg" }) Build.Sprite(part, tutorialUI.TutoDescription.transform, "", false);
+		tutorialUI.Tuto_Ok_Button = Build.Button("Tuto_Ok_Button", tutorialUI.TutoDescription.transform);
+		tutorialUI.TouchFinger = Build.Obj("TouchFinger", ui, false).transform;
+		Build.Sprite("Left", tutorialUI.TouchFinger);
+		Build.Sprite("Right", tutorialUI.TouchFinger);
+		tutorialUI.BGSprite = Build.Sprite("BGSprite", ui);
+		tutorialUI.BGSprite.alpha = 0;
+
+		PresentController present = Build.Add<PresentController>("Present", ui, false);
+		present.gameObject.AddComponent<AudioSource>();
+		present.applyButton = Build.Button("PresentOk", present.transform);
+		present.exitButton = Build.Button("PresentExit", present.transform);
+		present.backLight = Build.Sprite("BackLight", present.transform);
+		present.title = Build.Sprite("PresentTitle", present.transform);
+		present.item_name = Build.Label("ItemName", present.transform);
+		present.item_value = Build.Label("ItemValue", present.transform);
+		present.presentSprite = Build.Sprite("PresentSprite", present.transform);
+		tutorialUI.Tutorial_Present_PopUP = present;
+	}
+}
