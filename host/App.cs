@@ -122,7 +122,8 @@ public static class App
 	/// <summary>Holds a finger on one side of the screen for that long.</summary>
 	public static void Side(bool left, float seconds)
 	{
-		Vector2 at = new Vector2(Screen.width * (left ? 0.05f : 0.95f), Screen.height * 0.5f);
+		// High on the side, over the sky, where a held finger touches nothing.
+		Vector2 at = new Vector2(Screen.width * (left ? 0.05f : 0.95f), Screen.height * 0.8f);
 		int frames = Math.Max(1, (int)Math.Round(seconds * 30));
 		for (int i = 0; i < frames; i++)
 		{

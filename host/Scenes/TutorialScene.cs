@@ -31,8 +31,8 @@ public static class TutorialScene
 		// The sea, the road and the flock.
 		Transform left, right;
 		WaterRoad road = GamePrefabs.Sea(root, out left, out right);
-		Build.Obj("CenterPosition", root, new Vector3(0, 1, 0));
-		PlayerControl player = Build.Add<PlayerControl>("Player", root, new Vector3(0, 2.5f, 0));
+		Build.Obj("CenterPosition", root, new Vector3(0, 1, 10));
+		PlayerControl player = Build.Add<PlayerControl>("Player", root, new Vector3(0, 2.5f, 10));
 		player.createCount = 5;
 		// No wind blows in the tutorial; the flock only reads the wind effect's animator.
 		player.windPos = Build.Obj("WindEffect", root);
@@ -70,7 +70,7 @@ public static class TutorialScene
 
 		// The mine spawner, where the UFOs appear, and the shark.
 		manager.mineCreate = Build.Add<CreateFishControl>("Mine", root);
-		manager.UFOCreate = Build.Obj("UfoCreate", root, new Vector3(0, 0, 12.2f)).transform;
+		manager.UFOCreate = Build.Obj("UfoCreate", root, new Vector3(0, 0, 22.2f)).transform;
 		SharkControl shark = Build.Add<SharkControl>("Shark", root, false);
 		shark.shark = GamePrefabs.Predator("SharkModel", prefabs);
 		shark.crocodile = GamePrefabs.Predator("CrocodileModel", prefabs);
@@ -80,7 +80,8 @@ public static class TutorialScene
 		manager.shark = shark;
 
 		// The UI.
-		Transform ui = Build.Obj("UIRoot", root).transform;
+		// As in the game scene: the floe lies behind the road, the UI away from the world.
+		Transform ui = Build.Obj("UIRoot", root, new Vector3(1000, 0, 0)).transform;
 		TutorialUIManager tutorialUI = ui.gameObject.AddComponent<TutorialUIManager>();
 		manager.Tutorial_UI = tutorialUI;
 		tutorialUI.Tutorial_GM = manager;
