@@ -535,7 +535,7 @@ public class GameManager : MonoBehaviour {
 		Rain.SetActive(false);
 		Storm.SetActive(false);
 		bg_weather_Dark.color = new Color(255,255,255,0);
-		player.SendMessage("weatherEffect",(int)weather.clear);
+		player.SendMessage("weatherEffect",(int)weather.clear,SendMessageOptions.RequireReceiver);
 	}
 	
 	private void SnowEffect()
@@ -574,7 +574,7 @@ public class GameManager : MonoBehaviour {
 		int percentValue = 0;
 		float _time = TempstaticMemory.currentTime;
 		
-		if(rand_weather==(int)weather.storm)
+		if(rand_weather==2)
 		{
 			if(_time>200)
 			{

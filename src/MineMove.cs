@@ -227,7 +227,7 @@ public class MineMove : MonoBehaviour {
 				gm.SendMessage ("IslandSmall", true, SendMessageOptions.DontRequireReceiver);
 			}
 			
-			if(TempstaticMemory.isVibrateOn) {
+			if(PlayerPrefs.GetInt("vibrate",1)==1) {
 				Handheld.Vibrate();
 			}
 		}

@@ -139,7 +139,7 @@ public class SharkControl : MonoBehaviour {
             }
         }
 
-        if (TempstaticMemory.isVibrateOn)
+        if (PlayerPrefs.GetInt("vibrate", 1) == 1)
         {
             Handheld.Vibrate();
         }

@@ -56,8 +56,9 @@ public static class GameScene
 		// What the pool copies.
 		pool.Penguins = GamePrefabs.Teams(prefabs);
 		pool.Fishs = GamePrefabs.Fishes(prefabs);
-		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs) };
-		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs) };
+		// Inactive, so a copy wakes only once the pool has placed it under its spawner.
+		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs, false) };
+		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs, false) };
 		pool.eachObjects_Gift = new[] { GamePrefabs.Floater("Gift", prefabs, floating) };
 		pool.eachObjects_Duck = new[] { GamePrefabs.Floater("Duck", prefabs, floating) };
 		pool.eachObjects_Duck_Click = GamePrefabs.ClickEffect(prefabs);
@@ -91,6 +92,8 @@ public static class GameScene
 		shark.rotatePos = Build.Obj("RotatePos", world, new Vector3(0, -13, 30)).transform;
 		shark.startPos = Build.Obj("StartPos", world, new Vector3(-3.8f, -13, 44.5f)).transform;
 		gm.shark = shark;
+		// A scene value: the push of a strike before 30 s, when StartSharkAttack sets 13 and more.
+		gm.Attack_Power = 12;
 		BearControl bear = Build.Add<BearControl>("Bear", world, new Vector3(0, 2, 3));
 		bear.bearObj = new[] { Build.Obj("BearSleep", bear.transform, false), Build.Obj("BearWake", bear.transform, false), Build.Obj("BearAttack", bear.transform, false) };
 		bear.pandaObj = new GameObject[0];
@@ -152,7 +155,8 @@ public static class GameScene
 
 	static void UI(Transform scene, GameManager gm, MissionControl mission, TouchControl touch, PlayerControl player, SoundChecker soundChecker, Camera uiCamera, Camera gameCamera, bool pad)
 	{
-		Transform ui = Build.Obj("UIRoot", scene).transform;
+		// The UI lies before its own camera, away from the floe, so its colliders touch nothing of the game.
+		Transform ui = Build.Obj("UIRoot", scene, new Vector3(1000, 0, 0)).transform;
 		UIManager manager = ui.gameObject.AddComponent<UIManager>();
 		gm.UI = manager;
 		player.UI = manager;
@@ -181,8 +185,8 @@ public static class GameScene
 		tracker.track_parent = tracker.transform;
 		tracker.duckCounter = hud.duckLabel.transform;
 		tracker.fishCounter = hud.fishLabel.transform;
-		hud.duckLabel.transform.localPosition = new Vector3(1000, 0.9f, 0);
-		hud.fishLabel.transform.localPosition = new Vector3(1000.4f, 0.9f, 0);
+		hud.duckLabel.transform.localPosition = new Vector3(0, 0.9f, 0);
+		hud.fishLabel.transform.localPosition = new Vector3(0.4f, 0.9f, 0);
 		touch.trackAnimate = tracker;
 
 		GameObject result = Build.Obj("ResultCount", ui, false);
