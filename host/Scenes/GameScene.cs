@@ -60,8 +60,9 @@ public static class GameScene
 		// What the pool copies.
 		pool.Penguins = GamePrefabs.Teams(prefabs);
 		pool.Fishs = GamePrefabs.Fishes(prefabs);
-		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs) };
-		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs) };
+		// Inactive, so a copy wakes only once the pool has placed it under its spawner.
+		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs, false) };
+		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs, false) };
 		pool.eachObjects_Gift = new[] { GamePrefabs.Floater("Gift", prefabs, floating) };
 		pool.eachObjects_Duck = new[] { GamePrefabs.Floater("Duck", prefabs, floating) };
 		pool.eachObjects_Duck_Click = GamePrefabs.ClickEffect(prefabs);
@@ -95,6 +96,8 @@ public static class GameScene
 		shark.rotatePos = Build.Obj("RotatePos", world, new Vector3(0, -13, 30)).transform;
 		shark.startPos = Build.Obj("StartPos", world, new Vector3(-3.8f, -13, 44.5f)).transform;
 		gm.shark = shark;
+		// A scene value: the push of a strike before 30 s, when StartSharkAttack sets 13 and more.
+		gm.Attack_Power = 12;
 		BearControl bear = Build.Add<BearControl>("Bear", world, new Vector3(0, 2, 10));
 		bear.bearObj = new[] { Build.Obj("BearSleep", bear.transform, false), Build.Obj("BearWake", bear.transform, false), Build.Obj("BearAttack", bear.transform, false) };
 		bear.pandaObj = new GameObject[0];
