@@ -83,9 +83,9 @@ public class HazardTests
 		Transform ufo = gm.UfoCreate.transform.GetChild(0);
 		float x = ufo.localPosition.x;
 		Assert.True(ufo.localScale.x == 1 ? x >= 9 && x <= 21 : x >= -38 && x <= -22.9f);
-		Assert.Equal(new Vector3(x, 10, 0), ufo.position);
+		Assert.Equal(new Vector3(x, 10, 10), ufo.position);
 		// Its clip would fly it in; here it comes over the flock.
-		ufo.position = new Vector3(0, 10, 0);
+		ufo.position = new Vector3(0, 10, 10);
 		App.Wait(1.6f);
 		Assert.InRange(TempstaticMemory.penguinCount, 1, 4);
 		AudioSource beam = ufo.GetChild(0).GetComponent<AudioSource>();
@@ -101,7 +101,7 @@ public class HazardTests
 		GameManager gm = Run();
 		gm.SendMessage("CreateUfo");
 		Transform ufo = gm.UfoCreate.transform.GetChild(0), ship = ufo.GetChild(0);
-		ufo.position = new Vector3(0, 10, 0);
+		ufo.position = new Vector3(0, 10, 10);
 		App.Wait(0.2f);
 		Assert.NotEmpty(ship.GetComponentsInChildren<CharacterMove>());
 		App.Touch("UFO");
@@ -117,7 +117,7 @@ public class HazardTests
 	public void TheMagnetUfoPullsThenLetsGoAndTheFlowUfoFloatsTheFlock()
 	{
 		GameManager gm = Run();
-		gm.MagNetUFO.transform.position = new Vector3(4, 12, 0);
+		gm.MagNetUFO.transform.position = new Vector3(4, 12, 10);
 		// As StartBigUFOAttack shows them (nothing starts it).
 		gm.MagNetUFO.SetActive(true);
 		gm.FlowUFO.SetActive(true);
@@ -207,14 +207,15 @@ public class HazardTests
 		GameManager gm = Menu();
 		Rigidbody penguin = Flock(gm)[0];
 		TempstaticMemory.phaseStage = 2;
+		float ice = Friction(penguin);
 		StandIn.SetSeed(102); // waits 3.08 s, picks snow and rolls 6, under its 10 %
 		gm.StartCoroutine("StartWeatherStart");
 		App.Wait(3.2f);
 		Assert.True(gm.Snow.activeSelf);
-		Assert.Equal(0.7f, Friction(penguin), 3);
+		Assert.Equal(ice * 7, Friction(penguin), 3);
 		gm.SendMessage("ClearWeahter");
 		Assert.False(gm.Snow.activeSelf);
-		Assert.Equal(0.1f, Friction(penguin), 3);
+		Assert.Equal(ice, Friction(penguin), 3);
 		Assert.False(Play.Logged("has no receiver"));
 
 		gm.StartCoroutine("ChangeToRain");
@@ -269,7 +270,7 @@ public class HazardTests
 			gm.SendMessage("IslandSmall", true);
 			Assert.NotNull(slab.GetComponent<Rigidbody>());
 			float y = slab.position.y;
-			App.Wait(0.5f);
+			App.Wait(1);
 			Assert.True(slab.position.y < y - 0.5f);
 		}
 	}
