@@ -168,6 +168,85 @@ public static class GamePrefabs
 		effect.AddComponent<touchAnimation>();
 	}
 
+	/// <summary>
+	/// What the pool copies, each original inactive so that a copy wakes only when it is handed out, and
+	/// where the pool keeps them, with three gifts, ducks and mines to start with.
+	/// </summary>
+	public static void Fill(ObjectPool pool, Transform prefabs, Road floating)
+	{
+		pool.Penguins = Teams(prefabs);
+		pool.Fishs = Fishes(prefabs);
+		pool.eachObjects_Mine = new[] { Mine(prefabs, false) };
+		pool.eachObjects_UFO = new[] { UFO(prefabs, false) };
+		pool.eachObjects_Gift = new[] { Floater("Gift", prefabs, floating, false) };
+		pool.eachObjects_Duck = new[] { Floater("Duck", prefabs, floating, false) };
+		pool.eachObjects_Duck_Click = ClickEffect(prefabs);
+		pool.ObjectBuffer = new[] { 10, 10, 2, 0, 2, 2, 4 };
+		pool.penguinSpace = Build.Obj("PenguinSpace", pool.transform);
+		pool.fishSpace = Build.Obj("FishSpace", pool.transform);
+		pool.mineSpace = Build.Obj("MineSpace", pool.transform);
+		pool.UFOSpace = Build.Obj("UFOSpace", pool.transform);
+		pool.GiftSpace = Build.Obj("GiftSpace", pool.transform);
+		pool.DuckSpace = Build.Obj("DuckSpace", pool.transform);
+		pool.DuckClickSpace = Build.Obj("DuckClickSpace", pool.transform);
+		for (int i = 0; i < 3; i++)
+		{
+			Floater("Gift", pool.GiftSpace.transform, floating, false);
+			Floater("Duck", pool.DuckSpace.transform, floating, false);
+			Mine(pool.mineSpace.transform, false);
+		}
+	}
+
+	/// <summary>The game camera; SoundChecker switches its listener.</summary>
+	public static SoundChecker GameCamera(Transform parent)
+	{
+		Camera camera = Build.Camera("GAMECamera", parent, true);
+		camera.transform.localPosition = new Vector3(0, 2, -50);
+		camera.orthographicSize = 17;
+		camera.gameObject.AddComponent<AudioListener>();
+		return camera.gameObject.AddComponent<SoundChecker>();
+	}
+
+	/// <summary>The predator, inactive until it appears, with its three models and the places it swims by.</summary>
+	public static SharkControl Shark(Transform parent, Transform prefabs)
+	{
+		SharkControl shark = Build.Add<SharkControl>("Shark", parent, false);
+		shark.shark = Predator("SharkModel", prefabs);
+		shark.crocodile = Predator("CrocodileModel", prefabs);
+		shark.whale = Predator("WhaleModel", prefabs);
+		shark.rotatePos = Build.Obj("RotatePos", parent, new Vector3(0, -13, 30)).transform;
+		shark.startPos = Build.Obj("StartPos", parent, new Vector3(-3.8f, -13, 44.5f)).transform;
+		return shark;
+	}
+
+	/// <summary>The HUD: time, penguins, fish and ducks, and the "+N" labels.</summary>
+	public static ScoreDisplay Hud(Transform ui)
+	{
+		ScoreDisplay hud = Build.Add<ScoreDisplay>("HUD", ui);
+		hud.timeLable = Build.Label("Time", hud.transform, "0");
+		hud.penGuinLabel = Build.Label("PenguinCount", hud.transform, "0");
+		hud.fishLabel = Build.Label("FishCount", hud.transform, "0");
+		hud.duckLabel = Build.Label("DuckCount", hud.transform, "0");
+		hud.addCount_duck = Build.Label("AddDuck", hud.transform, "", false);
+		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
+		return hud;
+	}
+
+	/// <summary>The present pop-up, hidden until a gift is shown.</summary>
+	public static PresentController Present(Transform ui)
+	{
+		PresentController present = Build.Add<PresentController>("Present", ui, false);
+		present.gameObject.AddComponent<AudioSource>();
+		present.applyButton = Build.Button("PresentOk", present.transform);
+		present.exitButton = Build.Button("PresentExit", present.transform);
+		present.backLight = Build.Sprite("BackLight", present.transform);
+		present.title = Build.Sprite("PresentTitle", present.transform);
+		present.item_name = Build.Label("ItemName", present.transform);
+		present.item_value = Build.Label("ItemValue", present.transform);
+		present.presentSprite = Build.Sprite("PresentSprite", present.transform);
+		return present;
+	}
+
 	/// <summary>A predator model: the circling "idle" and the lunging "attack".</summary>
 	public static GameObject Predator(string name, Transform parent)
 	{

@@ -22,11 +22,8 @@ public static class GameScene
 		background.bg_renderer = Build.Add<SpriteRenderer>("BgSprite", background.transform);
 		Build.Obj("BackGroundImg", background.transform);
 
-		Camera gameCamera = Build.Camera("GAMECamera", scene, true);
-		gameCamera.transform.localPosition = new Vector3(0, 2, -50);
-		gameCamera.orthographicSize = 17;
-		gameCamera.gameObject.AddComponent<AudioListener>();
-		SoundChecker soundChecker = gameCamera.gameObject.AddComponent<SoundChecker>();
+		SoundChecker soundChecker = GamePrefabs.GameCamera(scene);
+		Camera gameCamera = soundChecker.GetComponent<Camera>();
 		Camera uiCamera = Build.Camera("UICamera", scene, false);
 		uiCamera.transform.localPosition = new Vector3(1000, 0, 0);
 		uiCamera.orthographicSize = 1;
@@ -57,29 +54,7 @@ public static class GameScene
 		gm.IceManager = gm.Boat.transform.Find("iceCollection").GetComponent<IceControl>();
 		gm.player = player;
 
-		// What the pool copies.
-		pool.Penguins = GamePrefabs.Teams(prefabs);
-		pool.Fishs = GamePrefabs.Fishes(prefabs);
-		// Inactive, so a copy wakes only once the pool has placed it under its spawner.
-		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs, false) };
-		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs, false) };
-		pool.eachObjects_Gift = new[] { GamePrefabs.Floater("Gift", prefabs, floating) };
-		pool.eachObjects_Duck = new[] { GamePrefabs.Floater("Duck", prefabs, floating) };
-		pool.eachObjects_Duck_Click = GamePrefabs.ClickEffect(prefabs);
-		pool.ObjectBuffer = new[] { 10, 10, 2, 0, 2, 2, 4 };
-		pool.penguinSpace = Build.Obj("PenguinSpace", pool.transform);
-		pool.fishSpace = Build.Obj("FishSpace", pool.transform);
-		pool.mineSpace = Build.Obj("MineSpace", pool.transform);
-		pool.UFOSpace = Build.Obj("UFOSpace", pool.transform);
-		pool.GiftSpace = Build.Obj("GiftSpace", pool.transform);
-		pool.DuckSpace = Build.Obj("DuckSpace", pool.transform);
-		pool.DuckClickSpace = Build.Obj("DuckClickSpace", pool.transform);
-		for (int i = 0; i < 3; i++)
-		{
-			GamePrefabs.Floater("Gift", pool.GiftSpace.transform, floating, false);
-			GamePrefabs.Floater("Duck", pool.DuckSpace.transform, floating, false);
-			GamePrefabs.Mine(pool.mineSpace.transform, false);
-		}
+		GamePrefabs.Fill(pool, prefabs, floating);
 
 		// Spawners.
 		gm.fishCreate = Build.Obj("Fish", world, new Vector3(6, 0, -2));
@@ -89,13 +64,7 @@ public static class GameScene
 		gm.UfoCreate = Build.Obj("UfoCreate", world, new Vector3(0, 0, 22.2f));
 
 		// Hazards.
-		SharkControl shark = Build.Add<SharkControl>("Shark", world, false);
-		shark.shark = GamePrefabs.Predator("SharkModel", prefabs);
-		shark.crocodile = GamePrefabs.Predator("CrocodileModel", prefabs);
-		shark.whale = GamePrefabs.Predator("WhaleModel", prefabs);
-		shark.rotatePos = Build.Obj("RotatePos", world, new Vector3(0, -13, 30)).transform;
-		shark.startPos = Build.Obj("StartPos", world, new Vector3(-3.8f, -13, 44.5f)).transform;
-		gm.shark = shark;
+		gm.shark = GamePrefabs.Shark(world, prefabs);
 		// A scene value: the push of a strike before 30 s, when StartSharkAttack sets 13 and more.
 		gm.Attack_Power = 12;
 		BearControl bear = Build.Add<BearControl>("Bear", world, new Vector3(0, 2, 10));
@@ -167,14 +136,8 @@ public static class GameScene
 		manager.gameManager = gm.gameObject;
 
 		// The HUD.
-		ScoreDisplay hud = Build.Add<ScoreDisplay>("HUD", ui);
-		hud.timeLable = Build.Label("Time", hud.transform, "0");
-		hud.penGuinLabel = Build.Label("PenguinCount", hud.transform, "0");
-		hud.fishLabel = Build.Label("FishCount", hud.transform, "0");
-		hud.duckLabel = Build.Label("DuckCount", hud.transform, "0");
+		ScoreDisplay hud = GamePrefabs.Hud(ui);
 		duckLabelControl duckLabel = hud.duckLabel.gameObject.AddComponent<duckLabelControl>();
-		hud.addCount_duck = Build.Label("AddDuck", hud.transform, "", false);
-		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
 		player.addCountLabel = hud.addCount_penguin.gameObject.AddComponent<addPenguinCount>();
 		player.plus_icon = Build.Obj("PlusIcon", hud.transform, false);
 		Build.Button("DuckButton", hud.transform).AddComponent<duckButtonControl>();
@@ -233,16 +196,7 @@ public static class GameScene
 		start.rewardButtonSprite = reward.transform.Find("Background").GetComponent<UISprite>();
 
 		// The present pop-up.
-		PresentController present = Build.Add<PresentController>("Present", ui, false);
-		present.gameObject.AddComponent<AudioSource>();
-		present.applyButton = Build.Button("PresentOk", present.transform);
-		present.exitButton = Build.Button("PresentExit", present.transform);
-		present.backLight = Build.Sprite("BackLight", present.transform);
-		present.title = Build.Sprite("PresentTitle", present.transform);
-		present.item_name = Build.Label("ItemName", present.transform);
-		present.item_value = Build.Label("ItemValue", present.transform);
-		present.presentSprite = Build.Sprite("PresentSprite", present.transform);
-		bar.presentManager = present;
+		bar.presentManager = GamePrefabs.Present(ui);
 
 		// The options panel.
 		OptionControl options = Build.Add<OptionControl>("OptionPanel", ui, false);

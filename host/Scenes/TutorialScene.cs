@@ -13,11 +13,7 @@ public static class TutorialScene
 		GameObject rootObject = Build.Obj("Tutorial");
 		Transform root = rootObject.transform;
 
-		Camera gameCamera = Build.Camera("GAMECamera", root, true);
-		gameCamera.transform.localPosition = new Vector3(0, 2, -50);
-		gameCamera.orthographicSize = 17;
-		gameCamera.gameObject.AddComponent<AudioListener>();
-		SoundChecker soundChecker = gameCamera.gameObject.AddComponent<SoundChecker>();
+		SoundChecker soundChecker = GamePrefabs.GameCamera(root);
 		GameObject sound = Build.Obj("Sound", root);
 		foreach (string part in new[] { "BGM", "WindSound", "MoveSound" }) Build.Add<AudioSource>(part, sound.transform);
 		soundChecker.soundObj = sound;
@@ -39,7 +35,7 @@ public static class TutorialScene
 		player.windPos.AddComponent<Animator>();
 		manager.player = player;
 		touch.player = player;
-		touch.thisCamera = gameCamera;
+		touch.thisCamera = soundChecker.GetComponent<Camera>();
 
 		// The floe: no manager frees it when the run starts, so it floats from the first frame.
 		Transform leftPosition, rightPosition;
@@ -50,34 +46,12 @@ public static class TutorialScene
 		manager.RightPosition = rightPosition;
 		manager.ice = boat.transform.Find("iceCollection").GetComponent<IceControl>();
 
-		// What the pool copies.
-		GamePrefabs.Road floating = new GamePrefabs.Road { road = road, left = left, right = right, player = player };
-		pool.Penguins = GamePrefabs.Teams(prefabs);
-		pool.Fishs = GamePrefabs.Fishes(prefabs);
-		pool.eachObjects_Mine = new[] { GamePrefabs.Mine(prefabs) };
-		pool.eachObjects_UFO = new[] { GamePrefabs.UFO(prefabs) };
-		pool.eachObjects_Gift = new[] { GamePrefabs.Floater("Gift", prefabs, floating) };
-		pool.eachObjects_Duck = new[] { GamePrefabs.Floater("Duck", prefabs, floating) };
-		pool.eachObjects_Duck_Click = GamePrefabs.ClickEffect(prefabs);
-		pool.ObjectBuffer = new[] { 10, 10, 2, 0, 2, 2, 4 };
-		pool.penguinSpace = Build.Obj("PenguinSpace", pool.transform);
-		pool.fishSpace = Build.Obj("FishSpace", pool.transform);
-		pool.mineSpace = Build.Obj("MineSpace", pool.transform);
-		pool.UFOSpace = Build.Obj("UFOSpace", pool.transform);
-		pool.GiftSpace = Build.Obj("GiftSpace", pool.transform);
-		pool.DuckSpace = Build.Obj("DuckSpace", pool.transform);
-		pool.DuckClickSpace = Build.Obj("DuckClickSpace", pool.transform);
+		GamePrefabs.Fill(pool, prefabs, new GamePrefabs.Road { road = road, left = left, right = right, player = player });
 
 		// The mine spawner, where the UFOs appear, and the shark.
 		manager.mineCreate = Build.Add<CreateFishControl>("Mine", root);
 		manager.UFOCreate = Build.Obj("UfoCreate", root, new Vector3(0, 0, 22.2f)).transform;
-		SharkControl shark = Build.Add<SharkControl>("Shark", root, false);
-		shark.shark = GamePrefabs.Predator("SharkModel", prefabs);
-		shark.crocodile = GamePrefabs.Predator("CrocodileModel", prefabs);
-		shark.whale = GamePrefabs.Predator("WhaleModel", prefabs);
-		shark.rotatePos = Build.Obj("RotatePos", root, new Vector3(0, -13, 30)).transform;
-		shark.startPos = Build.Obj("StartPos", root, new Vector3(-3.8f, -13, 44.5f)).transform;
-		manager.shark = shark;
+		manager.shark = GamePrefabs.Shark(root, prefabs);
 
 		// The UI.
 		// As in the game scene: the floe lies behind the road, the UI away from the world.
@@ -86,13 +60,7 @@ public static class TutorialScene
 		manager.Tutorial_UI = tutorialUI;
 		tutorialUI.Tutorial_GM = manager;
 		// The HUD: its clock gives the play time the spawners read; the time label stays hidden here.
-		ScoreDisplay hud = Build.Add<ScoreDisplay>("HUD", ui);
-		hud.timeLable = Build.Label("Time", hud.transform, "0");
-		hud.penGuinLabel = Build.Label("PenguinCount", hud.transform, "0");
-		hud.fishLabel = Build.Label("FishCount", hud.transform, "0");
-		hud.duckLabel = Build.Label("DuckCount", hud.transform, "0");
-		hud.addCount_duck = Build.Label("AddDuck", hud.transform, "", false);
-		hud.addCount_penguin = Build.Label("AddPenguin", hud.transform, "", false);
+		ScoreDisplay hud = GamePrefabs.Hud(ui);
 		touch.addCountLabel = hud.addCount_penguin.gameObject.AddComponent<addPenguinCount>();
 		player.addCountLabel = touch.addCountLabel;
 		player.plus_icon = Build.Obj("PlusIcon", hud.transform, false);
@@ -106,15 +74,6 @@ public static class TutorialScene
 		tutorialUI.BGSprite = Build.Sprite("BGSprite", ui);
 		tutorialUI.BGSprite.alpha = 0;
 
-		PresentController present = Build.Add<PresentController>("Present", ui, false);
-		present.gameObject.AddComponent<AudioSource>();
-		present.applyButton = Build.Button("PresentOk", present.transform);
-		present.exitButton = Build.Button("PresentExit", present.transform);
-		present.backLight = Build.Sprite("BackLight", present.transform);
-		present.title = Build.Sprite("PresentTitle", present.transform);
-		present.item_name = Build.Label("ItemName", present.transform);
-		present.item_value = Build.Label("ItemValue", present.transform);
-		present.presentSprite = Build.Sprite("PresentSprite", present.transform);
-		tutorialUI.Tutorial_Present_PopUP = present;
+		tutorialUI.Tutorial_Present_PopUP = GamePrefabs.Present(ui);
 	}
 }
