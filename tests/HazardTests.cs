@@ -5,20 +5,6 @@ using Xunit;
 
 public class HazardTests
 {
-	// The Game scene's menu; Run also presses Start.
-	static GameManager Menu(params (string key, object value)[] prefs)
-	{
-		Play.Start("Game", prefs.Append(("AppRunCount", 1)).ToArray());
-		App.Wait(0.5f);
-		return Play.Get<GameManager>("GameManager");
-	}
-
-	static GameManager Run(params (string key, object value)[] prefs)
-	{
-		GameManager gm = Menu(prefs);
-		App.Click("Start");
-		return gm;
-	}
 
 	static Rigidbody[] Flock(GameManager gm) { return gm.player.GetComponentsInChildren<Rigidbody>(); }
 	static float Friction(Component penguin) { return penguin.GetComponent<SphereCollider>().material.dynamicFriction; }
@@ -41,7 +27,7 @@ public class HazardTests
 	[Fact]
 	public void AMineRisesToTheRoadBlinksFastAndBreaksAPieceOffTheFloe()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		MineMove mine = FirstMine(gm);
 		Until(() => mine.isBuoyancy, 5);
 		float hooked = Time.time;
@@ -60,7 +46,7 @@ public class HazardTests
 	[Fact]
 	public void ATappedMineFallsDoesNoHarmAndIsPooledAfterFiveSeconds()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		MineMove mine = FirstMine(gm);
 		Until(() => mine.transform.position.y > -12, 4);
 		App.Touch("Mine");
@@ -78,7 +64,7 @@ public class HazardTests
 	[Fact]
 	public void AUfoAppearsOnASideStartsItsBeamLiftsThePenguinsUnderItAndLeaves()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		gm.SendMessage("CreateUfo");
 		Transform ufo = gm.UfoCreate.transform.GetChild(0);
 		float x = ufo.localPosition.x;
@@ -98,7 +84,7 @@ public class HazardTests
 	[Fact]
 	public void ATappedUfoLetsItsPenguinsGoBreaksAndIsPooled()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		gm.SendMessage("CreateUfo");
 		Transform ufo = gm.UfoCreate.transform.GetChild(0), ship = ufo.GetChild(0);
 		ufo.position = new Vector3(0, 10, 10);
@@ -116,7 +102,7 @@ public class HazardTests
 	[Fact]
 	public void TheMagnetUfoPullsThenLetsGoAndTheFlowUfoFloatsTheFlock()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		gm.MagNetUFO.transform.position = new Vector3(4, 12, 10);
 		// As StartBigUFOAttack shows them (nothing starts it).
 		gm.MagNetUFO.SetActive(true);
@@ -137,7 +123,7 @@ public class HazardTests
 	[Fact]
 	public void ThePredatorCirclesThenStrikesOneSideAndTheFloeIsPushedOnThatSide()
 	{
-		GameManager gm = Run(("vibrate", 0));
+		GameManager gm = Play.Run(("vibrate", 0));
 		gm.SendMessage("PhaseState", 1);
 		App.Wait(0.5f);
 		Transform model = gm.shark.transform.GetChild(0), idle = model.Find("idle"), attack = model.Find("attack");
@@ -164,7 +150,7 @@ public class HazardTests
 	[Fact]
 	public void TheBearWakesAndItsFlagStartsOneAttackThatThrowsTheFlock()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		GameObject[] bear = gm.bear.bearObj;
 		Assert.True(bear[0].activeSelf && !bear[1].activeSelf);
 		App.Wait(2.2f);
@@ -182,7 +168,7 @@ public class HazardTests
 	[Fact]
 	public void GustsComeWithFlagSoundAndForceAndTheWindStepsWithTime()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		Animator flag = gm.player.flag.GetComponent<Animator>(), effect = gm.player.windPos.GetComponent<Animator>();
 		CharacterMove penguin = Flock(gm)[0].GetComponent<CharacterMove>();
 		App.Wait(4.6f);
@@ -204,7 +190,7 @@ public class HazardTests
 	[Fact]
 	public void WeatherSnowsRainsAndStormsOnTheFlockAndClearsAgain()
 	{
-		GameManager gm = Menu();
+		GameManager gm = Play.Game();
 		Rigidbody penguin = Flock(gm)[0];
 		TempstaticMemory.phaseStage = 2;
 		float ice = Friction(penguin);
@@ -236,7 +222,7 @@ public class HazardTests
 	[Fact]
 	public void TheTestPanelShowsAUfoFloatsTheFlockAndStartsEachWeather()
 	{
-		GameManager gm = Run();
+		GameManager gm = Play.Run();
 		App.Click("ClickButton1");
 		Assert.True(gm.MagNetUFO.activeSelf);
 		App.Click("ClickButton2");
@@ -255,7 +241,7 @@ public class HazardTests
 	{
 		foreach ((int skin, string island) in new[] { (1, "ice_01"), (21, "ice_04"), (7, "ice_06") })
 		{
-			GameManager gm = Run(("skinNumber", skin));
+			GameManager gm = Play.Run(("skinNumber", skin));
 			Transform ice = gm.IceManager.transform, land = ice.Find(island);
 			Assert.Equal(new[] { island }, Enumerable.Range(0, ice.childCount).Select(ice.GetChild).Where(t => t.gameObject.activeSelf && t.name != "dive_effect").Select(t => t.name));
 			for (int i = 1; i <= 2; i++)
@@ -280,7 +266,7 @@ public class HazardTests
 	{
 		foreach ((int skin, string model) in new[] { (1, "SharkModel"), (8, "CrocodileModel"), (23, "WhaleModel") })
 		{
-			GameManager gm = Menu(("skinNumber", skin));
+			GameManager gm = Play.Game(("skinNumber", skin));
 			gm.SendMessage("PhaseState", 1);
 			App.Wait(0.1f);
 			Assert.Equal(model + "(Clone)", gm.shark.transform.GetChild(0).name);
@@ -290,7 +276,7 @@ public class HazardTests
 	[Fact]
 	public void PastFiftyFiveSecondsThePredatorGrowsSpeedsUpAndStrikesSooner()
 	{
-		GameManager gm = Menu();
+		GameManager gm = Play.Game();
 		gm.shark.gameObject.SetActive(true);
 		App.Wait(0.1f);
 		Transform model = gm.shark.transform.GetChild(0), idle = model.Find("idle"), attack = model.Find("attack");
@@ -310,7 +296,7 @@ public class HazardTests
 	[Fact]
 	public void AStormBlowsOnlyAsOftenAsItsTimeTableSays()
 	{
-		GameManager gm = Menu();
+		GameManager gm = Play.Game();
 		TempstaticMemory.phaseStage = 4;
 		TempstaticMemory.currentTime = 20;
 		StandIn.SetSeed(35); // waits 3.07 s and rolls 8: no storm before 25 s

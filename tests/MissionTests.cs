@@ -4,14 +4,6 @@ using Xunit;
 
 public class MissionTests
 {
-	// A signed-in start of the game scene and a run begun with Start.
-	static void Run(params (string key, object value)[] prefs)
-	{
-		Play.Start("Game", prefs.Append(("AppRunCount", 1)).ToArray());
-		App.Wait(0.5f);
-		App.Click("Start");
-	}
-
 	// What the sign-in service keeps for a live id ("UFO_30", "TIME_1"), -1 when nothing was reported.
 	static double Kept(string id)
 	{
@@ -25,7 +17,7 @@ public class MissionTests
 	[Fact]
 	public void TapsAreAddedToTheLifetimeTotalsAndReportedPerTier()
 	{
-		Run(("UFOTouch", 29), ("MineTouch", 59), ("FishTouch", 5), ("OwnFishCount", 10));
+		Play.Run(("UFOTouch", 29), ("MineTouch", 59), ("FishTouch", 5), ("OwnFishCount", 10));
 		App.Wait(3);
 		Assert.Equal("ok", App.Touch("Fish"));
 		App.Find("GameManager").SendMessage("CreateUfo");
@@ -46,7 +38,7 @@ public class MissionTests
 	[Fact]
 	public void TimePlusFishIsReportedEveryTwoSeconds()
 	{
-		Run();
+		Play.Run();
 		App.Wait(2.5f);
 		Assert.InRange(Kept("TIME_1"), 6.5, 6.8);
 		App.Wait(0.5f);
@@ -80,7 +72,7 @@ public class MissionTests
 		// Locations 20 and 26 missing; 30 teams; all 44 fish: the fish tap pays location 26 and team 17,
 		// which complete the collections, which pay location 20 and team 28.
 		string skins = new string('2', 28).Remove(25, 1).Insert(25, "1").Remove(19, 1).Insert(19, "1") + new string('1', 19);
-		Run(("ownSkin", skins), ("OwnPenguinTeam", 30), ("OwnFishCount", 44));
+		Play.Run(("ownSkin", skins), ("OwnPenguinTeam", 30), ("OwnFishCount", 44));
 		App.Wait(3);
 		App.Touch("Fish");
 		Assert.Equal(100, Kept("SKIN_MASTER"));
@@ -95,7 +87,7 @@ public class MissionTests
 	[Fact]
 	public void ACompletedAchievementPaysItsRewardAndOtherResultsPayNothing()
 	{
-		Run();
+		Play.Run();
 		TempstaticMemory.fishValue = 300;
 		App.Wait(2.1f);
 		// The four duck tiers, then team 1 for the fifth; the sixth pays nothing.
@@ -165,7 +157,7 @@ public class MissionTests
 	[Fact]
 	public void ProgressIsCappedAtHundredAndARewardIsPaidOnce()
 	{
-		Run(("UFOTouch", 99));
+		Play.Run(("UFOTouch", 99));
 		App.Find("GameManager").SendMessage("CreateUfo");
 		App.Wait(1.5f);
 		App.Touch("UFO");

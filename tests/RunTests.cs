@@ -5,13 +5,6 @@ using Xunit;
 /// <summary>A run in the game scene: start, steer, collect, lose, results, next run (issue 4).</summary>
 public class RunTests
 {
-	static void Run(params (string key, object value)[] prefs)
-	{
-		Play.Start("Game", prefs.Prepend(("AppRunCount", 1)).ToArray());
-		App.Wait(0.2f);
-		App.Click("Start");
-	}
-
 	static GameObject[] Flock()
 	{
 		Transform player = App.Find("Player").transform;
@@ -39,7 +32,7 @@ public class RunTests
 	[Fact]
 	public void StartBeginsTheRunInPlaceWithTheTeamAndItsSkill()
 	{
-		Run(("selectPenguinTeam", 2));
+		Play.Run(("selectPenguinTeam", 2));
 		Assert.Equal(1, PlayerPrefs.GetInt("totalGameCount"));
 		Assert.True(Play.Logged("[ads] banner shown"));
 		Assert.True(Play.Active("MoveSound"));
@@ -58,7 +51,7 @@ public class RunTests
 	[Fact]
 	public void HoldingASideSteersTheFlockThatWay()
 	{
-		Run();
+		Play.Run();
 		App.Wait(0.5f);
 		float before = FlockX();
 		App.Side(false, 2.5f);
@@ -72,7 +65,7 @@ public class RunTests
 	[Fact]
 	public void TheFloesTiltPushesTheFlockDownhillAndTheFlockKeepsTogether()
 	{
-		Run();
+		Play.Run();
 		App.Wait(0.5f);
 		TempstaticMemory.isFirstTouch = true;
 		Transform boat = App.Find("Boat").transform;
@@ -93,7 +86,7 @@ public class RunTests
 	[Fact]
 	public void ATappedFishIsCountedCollectedAndFliesToTheCounter()
 	{
-		Run();
+		Play.Run();
 		GameObject fish = WaitFor("Fish", 6);
 		App.Touch("Fish");
 		Assert.Equal(1, TempstaticMemory.fishValue);
@@ -110,7 +103,7 @@ public class RunTests
 	[Fact]
 	public void ATappedRaftHandsItsPenguinsToTheFlock()
 	{
-		Run();
+		Play.Run();
 		GameObject gift = WaitFor("Gift", 16);
 		int riders = gift.GetComponent<GiftControl>().getGiftPenguin;
 		App.Wait(0.5f);
@@ -125,7 +118,7 @@ public class RunTests
 	[Fact]
 	public void ATappedDuckAddsOneStoredDuck()
 	{
-		Run();
+		Play.Run();
 		EncryptIO.SetIntData("duck", 4, EncryptIO.secretKey);
 		GameObject duck = ObjectPool.getInstance().GetObjectWithType("Duck");
 		duck.transform.position = new Vector3(0, 0.1f, 5.9f);
@@ -138,7 +131,7 @@ public class RunTests
 	[Fact]
 	public void FloatersLeaveAtTheEndOfTheRoadForTheirWay()
 	{
-		Run();
+		Play.Run();
 		bool[] seen = new bool[2];
 		while (!seen[0] || !seen[1])
 		{
@@ -158,7 +151,7 @@ public class RunTests
 	[Fact]
 	public void LosingEveryPenguinEndsTheRunWithTheTimeAndTheBest()
 	{
-		Run(("BestTime", 100f));
+		Play.Run(("BestTime", 100f));
 		App.Wait(3);
 		foreach (GameObject p in Flock()) p.transform.position = new Vector3(-30, 1.5f, 0);
 		App.Wait(0.5f);
@@ -183,7 +176,7 @@ public class RunTests
 	[Fact]
 	public void ABeatenBestIsKept()
 	{
-		Run(("BestTime", 1f));
+		Play.Run(("BestTime", 1f));
 		App.Wait(2);
 		App.Find("GameManager").SendMessage("EndSignal");
 		Assert.Equal(TempstaticMemory.currentTime, PlayerPrefs.GetFloat("BestTime"));
@@ -198,7 +191,7 @@ public class RunTests
 	[InlineData(1, 3, false)]
 	public void TheInterstitialFollowsTheGameCountRules(int appRuns, int games, bool shown)
 	{
-		Run();
+		Play.Run();
 		PlayerPrefs.SetInt("AppRunCount", appRuns);
 		PlayerPrefs.SetInt("GameCount", games);
 		Heyzap.HZInterstitialAd.Fetch();

@@ -25,6 +25,22 @@ public static class Play
 		StandIn.SetSeed(7);
 	}
 
+	/// <summary>The game scene on a later launch (AppRunCount 1), its menu ready.</summary>
+	public static GameManager Game(params (string key, object value)[] prefs)
+	{
+		Start("Game", prefs.Append(("AppRunCount", 1)).ToArray());
+		App.Wait(0.5f);
+		return Get<GameManager>("GameManager");
+	}
+
+	/// <summary>The game scene on a later launch with the first run begun from the menu's Start.</summary>
+	public static GameManager Run(params (string key, object value)[] prefs)
+	{
+		GameManager gm = Game(prefs);
+		App.Click("Start");
+		return gm;
+	}
+
 	public static T Get<T>(string name) where T : Component { return App.Find(name).GetComponent<T>(); }
 	public static string Text(string name) { return Get<UILabel>(name).text; }
 	public static bool Active(string name) { GameObject go = App.Find(name); return go != null && go.activeInHierarchy; }
