@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		internal readonly string className;
 		internal readonly object[] args;
@@ -51,7 +51,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

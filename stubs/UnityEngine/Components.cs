@@ -13,7 +13,6 @@ namespace UnityEngine
 	/// <summary>Maps screen pixels to the world orthographically, looking along its forward axis.</summary>
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public float depth;
@@ -62,7 +61,6 @@ namespace UnityEngine
 			triggers.Add(name);
 			if (isActiveAndEnabled) Schedule(name);
 		}
-		public void ResetTrigger(string name) { triggers.Remove(name); }
 
 		void Schedule(string trigger)
 		{

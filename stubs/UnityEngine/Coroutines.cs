@@ -142,10 +142,5 @@ namespace UnityEngine
 			});
 		}
 
-		internal static IEnumerator Delayed(MonoBehaviour owner, string name, float time)
-		{
-			yield return new WaitForSeconds(time);
-			World.Call(owner, name);
-		}
 	}
 }

@@ -11,13 +11,11 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float fixedDeltaTime { get { return 0.02f; } }
 		public static float time { get; internal set; }
 		public static float fixedTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 		public static float timeScale = 1f;
-		internal static void Reset() { deltaTime = unscaledDeltaTime = time = fixedTime = 0; frameCount = 0; timeScale = 1f; }
+		internal static void Reset() { deltaTime = time = fixedTime = 0; timeScale = 1f; }
 	}
 
 	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -90,7 +88,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public TouchPhase phase;
 	}
@@ -108,9 +105,7 @@ namespace UnityEngine
 		public static Vector3 acceleration;
 		public static int touchCount { get { return current.Length; } }
 		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-		public static Touch GetTouch(int index) { return current[index]; }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKey(KeyCode key) { return down.Contains(key); }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 
 		internal static void BeginFrame()
@@ -127,7 +122,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { StandIn.Write(message == null ? "Null" : message.ToString(), false); }
-		public static void LogWarning(object message) { StandIn.Write("[warning] " + message, false); }
 		public static void LogError(object message) { StandIn.Write("[error] " + message, true); }
 		public static void LogException(Exception e) { StandIn.Write("[exception] " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace, true); }
 	}
@@ -174,8 +168,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value; Save(); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
-		public static void Save(bool unused = true) { Save(); }
 	}
 
 	public class TextAsset : Object

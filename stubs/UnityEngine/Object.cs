@@ -28,7 +28,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 
 		public static void Destroy(Object obj) { World.Destroy(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -196,7 +195,6 @@ namespace UnityEngine
 		public void StopCoroutine(string methodName) { Coroutines.Stop(this, methodName); }
 		public void StopCoroutine(IEnumerator routine) { Coroutines.Stop(this, routine); }
 		public void StopAllCoroutines() { Coroutines.StopAll(this); }
-		public void Invoke(string methodName, float time) { Coroutines.Start(this, Coroutines.Delayed(this, methodName, time), null); }
 	}
 
 	public enum Space { World, Self }
@@ -273,7 +271,6 @@ namespace UnityEngine
 			Vector3 v = Quaternion.Inverse(localRotation) * (local - localPosition);
 			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 		public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.Self ? rotation * translation : translation; }

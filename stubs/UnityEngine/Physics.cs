@@ -19,7 +19,6 @@ namespace UnityEngine
 	{
 		public float dynamicFriction = 0.6f;
 		public float staticFriction = 0.6f;
-		public float bounciness;
 		public PhysicMaterial() { }
 		public PhysicMaterial(string name) { this.name = name; }
 	}
@@ -160,7 +159,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 	}
 
 	public struct RaycastHit
@@ -276,7 +274,7 @@ namespace UnityEngine
 		static void Tell(Collider self, Collider other, string message, bool trigger)
 		{
 			if (!self.Live) return;
-			object arg = trigger ? (object)other : new Collision { collider = other, relativeVelocity = other.attachedRigidbody == null ? Vector3.zero : other.attachedRigidbody.velocity };
+			object arg = trigger ? (object)other : new Collision { collider = other };
 			World.Deliver(self.gameObject, message, arg, true);
 			Rigidbody body = self.attachedRigidbody;
 			if (body != null && body.gameObject != self.gameObject) World.Deliver(body.gameObject, message, arg, true);

@@ -11,7 +11,6 @@ namespace UnityEngine.SocialPlatforms
 	{
 		void Authenticate(Action<bool> callback);
 		bool authenticated { get; }
-		string userName { get; }
 	}
 }
 
@@ -23,7 +22,6 @@ namespace UnityEngine
 		{
 			public bool signedIn;
 			public bool authenticated { get { return signedIn; } }
-			public string userName { get { return signedIn ? "Stand-in player" : ""; } }
 			public void Authenticate(Action<bool> callback)
 			{
 				signedIn = StandIn.SignInSucceeds;

@@ -34,8 +34,6 @@ namespace UnityEngine
 		public static readonly List<string> AndroidCalls = new List<string>();
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
-		public static int Frame { get { return frame; } }
 
 		/// <summary>Forgets the whole world: objects, time, input, logs and services; PlayerPrefs are read again.</summary>
 		public static void Reset()
@@ -96,8 +94,6 @@ namespace UnityEngine
 		/// <summary>The scene that LoadLevel last asked for.</summary>
 		public static string Requested { get; private set; }
 
-		/// <summary>The scene that a LoadLevel asked for and that the end of this frame will load.</summary>
-		public static string PendingScene { get { return pendingScene; } }
 
 		/// <summary>Runs an action at the start of the next frame (the ad stand-ins answer this way).</summary>
 		public static void Later(Action action) { laterActions.Add(action); }
@@ -108,10 +104,8 @@ namespace UnityEngine
 		{
 			frame++;
 			float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
-			Time.unscaledDeltaTime = dt;
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.frameCount = frame;
 			Input.BeginFrame();
 
 			Action[] now = laterActions.ToArray();
