@@ -9,8 +9,7 @@ namespace Heyzap
 	public static class HeyzapAds
 	{
 		public const int FLAG_NO_OPTIONS = 0;
-		internal static bool started;
-		public static void Start(string publisherId, int options) { started = true; Debug.Log("[ads] Heyzap started"); }
+		public static void Start(string publisherId, int options) { Debug.Log("[ads] Heyzap started"); }
 		public static void ShowMediationTestSuite() { Debug.Log("[ads] mediation test suite"); }
 	}
 
