@@ -75,7 +75,7 @@ public class BottomButtonController : MonoBehaviour
 			transform.FindChild("Prize").GetComponent<BoxCollider>().enabled = false;
 		}
 		
-		transform.FindChild("Reward").GetComponent<BoxCollider>().enabled = true;
+		GetComponent<StartButton>()._RewardButton.GetComponent<BoxCollider>().enabled = true;
 	}
 
 	void Start ()
@@ -297,11 +297,10 @@ public class BottomButtonController : MonoBehaviour
 			Debug.Log ("Reward Get");
 			int value = EncryptIO.GetIntData("duck", EncryptIO.secretKey);
 			EncryptIO.SetIntData("duck", value + 20, EncryptIO.secretKey);
-			
-			// Sound comes back after the ad only if the saved sound setting is on, which defaults
-			// to on.
-			if(PlayerPrefs.GetInt("sound", 1) == 1)
-				SoundChecker.getInstance().SoundControl(1);
 		}
+		// Sound comes back when the ad ends, completed or not, only if the saved sound setting is
+		// on, which defaults to on.
+		else if(adState.Equals ("hide") && PlayerPrefs.GetInt("sound", 1) == 1)
+			SoundChecker.getInstance().SoundControl(1);
 	}
 }

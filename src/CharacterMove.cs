@@ -414,6 +414,11 @@ public class CharacterMove : MonoBehaviour
 	/// <param name="amount">Amount.</param>
 	void FrictionBuff (float amount)
 	{
+		// Each amount unit adds 10%, e.g. amount 3 gives friction * 1.3, also to the values
+		// OriginMaterialReturn restores. It may come before Start, which reads the buffed values.
+		physicMat = GetComponent<SphereCollider> ().material;
+		physicMat.dynamicFriction = _dynamicFriction = physicMat.dynamicFriction * (1 + 0.1f * amount);
+		physicMat.staticFriction = _staticFriction = physicMat.staticFriction * (1 + 0.1f * amount);
 	}
 
 	/// <summary>

@@ -122,7 +122,9 @@ public class PlayerControl : MonoBehaviour {
                 break;
         }
 
-            // Keeps nudging the flock one way each physics step until the first touch.
+            // Keeps nudging the flock one way each physics step until the first touch; a run
+            // started twice (a reload's StartSignal, then Start) keeps one nudge.
+            StopCoroutine("AutoFirstMove");
             StartCoroutine("AutoFirstMove");
         
     }

@@ -60,6 +60,21 @@ public class GameLinksTests
 		Assert.Equal(0, StandIn.ErrorCount);
 	}
 
+	[Fact]
+	public void TheFrictionSkillHoldsThroughTheWeather()
+	{
+		Game("Game", ("selectPenguinTeam", 4));
+		CharacterMove[] flock = Flock();
+		GameManager gm = Play.Get<GameManager>("GameManager");
+		App.Wait(0.2f);
+		// Team 5's skill: friction +30% on the ice's 0.03, snow's 7 times that, and back after it.
+		Assert.All(flock, p => Assert.Equal(0.039f, p.GetComponent<SphereCollider>().material.dynamicFriction, 4));
+		gm.StartCoroutine("ChangeToSnow");
+		Assert.All(flock, p => Assert.Equal(0.273f, p.GetComponent<SphereCollider>().material.staticFriction, 4));
+		gm.SendMessage("ClearWeahter");
+		Assert.All(flock, p => Assert.Equal(0.039f, p.GetComponent<SphereCollider>().material.staticFriction, 4));
+	}
+
 	[Theory]
 	[InlineData(1 << 17, 0, 18, 2400f)]
 	[InlineData(0, 1 << 12, 32, 2800f)]

@@ -119,24 +119,32 @@ public class MenuTests
 		MenuFromLoading(3);
 		RunEndsRolling(60);
 		StandIn.RewardedAdCompletes = false;
-		App.Click("Reward");
+		App.Find("Reward").SendMessage("OnClick");
+		Assert.False(Play.Get<AudioListener>("GAMECamera").enabled);
+		App.Wait(0.1f);
 		Assert.True(Play.Logged("incentivized_result_incomplete"));
 		Assert.Equal(3, App.Ducks());
+		Assert.True(Play.Get<AudioListener>("GAMECamera").enabled);
+		Assert.True(Play.Active("GameSound"));
 	}
 
 	[Fact]
-	public void TheGiftAddsTenDucksOnceAndShowsThePresent()
+	public void TheGiftAddsTenDucksOnceShowsThePresentAndRefreshesTheBar()
 	{
-		MenuFromLoading(3);
+		MenuFromLoading(10);
 		RunEndsRolling(95);
 		App.Click("Gift");
-		Assert.Equal(13, App.Ducks());
+		Assert.Equal(20, App.Ducks());
 		Assert.True(Play.Active("Present"));
 		Assert.Equal("duck", Play.Text("ItemName"));
 		Assert.Equal("   +10", Play.Text("ItemValue"));
 		Assert.Equal("Gotcha1", Play.Get<UISprite>("BackLight").atlas.name);
-		App.Find("Gift").SendMessage("OnClick");
-		Assert.Equal(13, App.Ducks());
+		App.Wait(0.2f);
+		Assert.Equal(0, StandIn.ErrorCount);
+		Assert.True(Clickable("Prize"));
+		Assert.True(Clickable("Gift"));
+		App.Click("Gift");
+		Assert.Equal(20, App.Ducks());
 		App.Click("PresentExit");
 		Assert.False(Play.Active("Present"));
 	}

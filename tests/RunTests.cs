@@ -48,6 +48,28 @@ public class RunTests
 		Assert.Equal(2, TempstaticMemory.phaseStage);
 	}
 
+	/// <summary>Counts the pushes a penguin is sent.</summary>
+	class PushCounter : MonoBehaviour
+	{
+		public int pushes;
+		void LeftMove() { pushes++; }
+		void RightMove() { pushes++; }
+	}
+
+	[Fact]
+	public void AReloadedRunPushesTheFlockAtTheSingleRateBeforeTheFirstTouch()
+	{
+		Play.Run();
+		App.Find("GameManager").SendMessage("EndSignal");
+		App.Wait(0.2f);
+		App.Click("Start");
+		App.Wait(0.1f);
+		PushCounter counter = Flock()[0].AddComponent<PushCounter>();
+		App.Wait(1);
+		// One push a physics step: 50 a second.
+		Assert.InRange(counter.pushes, 45, 55);
+	}
+
 	[Fact]
 	public void HoldingASideSteersTheFlockThatWay()
 	{
