@@ -117,6 +117,49 @@ public class GotchaTests
 	}
 
 	[Fact]
+	public void ADrawnLocation28IsAppliedAndThenMarkedInTheList()
+	{
+		StartWithDucks(20);
+		StandIn.SetSeed(4);
+		App.Click("box_1");
+		Assert.Equal("LOCATION 28", Play.Text("ItemName"));
+		App.Click("Apply");
+		App.Wait(1);
+		Assert.Equal("Game", Application.loadedLevelName);
+		App.Click("Location");
+		App.Wait(1);
+		Assert.Equal("2 / 28", Play.Text("skin_count"));
+		Assert.Equal(Color.yellow, App.Find("Skin_28/Name").GetComponent<UILabel>().color);
+		Assert.True(Play.Active("Skin_28/lock"));
+		Assert.Equal("bg_28", Play.Get<UISprite>("changeSkinBack").spriteName);
+	}
+
+	[Fact]
+	public void TheDrawOfThe31stTeamPaysThePenguinCollectionOnce()
+	{
+		StartWithDucks(20, ("OwnPenguinTeam", 30));
+		App.Click("box_1");
+		Assert.Equal(100, StandIn.Achievements["ACHIEVEMENT_ID_PENGUIN_MASTER"]);
+		// Team 22 drawn, then team 28 paid by the achievement: 30 + 2.
+		Assert.Equal(1 << 2 | 1 << 9, PlayerPrefs.GetInt("specialPenguin2"));
+		Assert.Equal(32, PlayerPrefs.GetInt("OwnPenguinTeam"));
+		Assert.Equal(1, PlayerPrefs.GetInt("penguinAlram"));
+		GameCenterManager.ReportProgress("ACHIEVEMENT_ID_PENGUIN_MASTER", 100);
+		Assert.Equal(32, PlayerPrefs.GetInt("OwnPenguinTeam"));
+	}
+
+	[Fact]
+	public void TheDuckCounterShowsTheCountAndFollowsADraw()
+	{
+		StartWithDucks(20);
+		App.Wait(0.2f);
+		Assert.Equal("20", Play.Text("DuckUI/DuckCount"));
+		App.Click("box_2");
+		App.Wait(0.3f);
+		Assert.Equal("5", Play.Text("DuckUI/DuckCount"));
+	}
+
+	[Fact]
 	public void RetryDrawsAgainAndBothExitsGoBackToTheGameThroughLoading()
 	{
 		StartWithDucks(40);

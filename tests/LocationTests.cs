@@ -56,8 +56,8 @@ public class LocationTests
 		Play.Start("Location", ("AppRunCount", 1), ("ownSkin", Owned));
 		App.Wait(0.1f);
 		Assert.Equal("SKY", Name("Skin_00").text);
-		Assert.Equal("LOCATION 27", Name("Skin_27").text);
-		Assert.Equal("3 / 27", Play.Text("skin_count"));
+		Assert.Equal("LOCATION 28", Name("Skin_28").text);
+		Assert.Equal("3 / 28", Play.Text("skin_count"));
 		Assert.Equal("acv_lock", Lock("Skin_20").GetComponent<UISprite>().spriteName);
 		Assert.Equal("item_lock", Lock("Skin_04").GetComponent<UISprite>().spriteName);
 
@@ -130,7 +130,7 @@ public class LocationTests
 		Assert.Equal("22202111111111111111111111111111111111111111111", PlayerPrefs.GetString("ownSkin"));
 		Assert.Equal(2, PlayerPrefs.GetInt("skinNumber"));
 		Assert.Equal("bg_02", Play.Get<UISprite>("changeSkinBack").spriteName);
-		Assert.Equal("4 / 27", Play.Text("skin_count"));
+		Assert.Equal("4 / 28", Play.Text("skin_count"));
 		// No price is set anywhere, so a buy costs nothing.
 		Assert.Equal(30, App.Ducks());
 		Assert.Equal("30", Play.Text("duckCount"));
@@ -145,11 +145,11 @@ public class LocationTests
 	[Fact]
 	public void BackgroundsComeNinePerAtlas()
 	{
-		Play.Start("Location", ("AppRunCount", 1), ("ownSkin", new string('2', 27)));
+		Play.Start("Location", ("AppRunCount", 1), ("ownSkin", new string('2', 28)));
 		App.Wait(0.1f);
 		UISprite back = Play.Get<UISprite>("changeSkinBack");
 		foreach ((string item, string atlas) in new[] { ("Skin_09", "location_bg_01"), ("Skin_10", "location_bg_02"),
-			("Skin_18", "location_bg_02"), ("Skin_19", "location_bg_03"), ("Skin_27", "location_bg_03") })
+			("Skin_18", "location_bg_02"), ("Skin_19", "location_bg_03"), ("Skin_27", "location_bg_03"), ("Skin_28", "location_bg_04") })
 		{
 			App.Click(item);
 			Assert.Equal(atlas, back.atlas.name);

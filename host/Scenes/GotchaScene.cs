@@ -1,6 +1,9 @@
 using UnityEngine;
 
-/// <summary>The Gotcha scene: the prize draw's three boxes, the result panel with its buttons, and an exit button.</summary>
+/// <summary>
+/// The Gotcha scene: the prize draw's three boxes, the result panel with its buttons, an exit button, the duck
+/// counter and the achievement callback.
+/// </summary>
 public static class GotchaScene
 {
 	public static void Create()
@@ -11,7 +14,11 @@ public static class GotchaScene
 		shot.BGMSound = Build.Add<AudioSource>("BGM", root);
 		shot.DrumSound = Build.Add<AudioSource>("Drum", root);
 		shot.context = Build.Label("Title", root).transform;
+		// The duck counter, as the game scene's, and its "+N" for the ducks an achievement pays.
 		shot.DuckUI = Build.Obj("DuckUI", root).transform;
+		Build.Label("DuckCount", shot.DuckUI, "0").gameObject.AddComponent<duckLabelControl>();
+		// Where achievement results arrive: a draw can complete the team or location collection.
+		Build.Add<AchivmentCallBack>("AchivmentChecker").addDuck = Build.Label("AddDuck", shot.DuckUI, "", false).gameObject.AddComponent<addPenguinCount>();
 
 		shot.GotCha_select_panel = Build.Obj("GotCha_select_panel", root);
 		shot.box_1 = Box("box_1", shot.GotCha_select_panel.transform);

@@ -27,7 +27,7 @@ public static class LocationScene
 		skins.skin_count = Build.Label("skin_count", root.transform);
 		// The sky is never locked; its check mark shows only while it is chosen.
 		Skin("Skin_00", skinsObj.transform, false);
-		skins.skins = new GameObject[27];
+		skins.skins = new GameObject[28];
 		for (int i = 0; i < skins.skins.Length; i++)
 			skins.skins[i] = Skin("Skin_" + (i + 1).ToString("00"), skinsObj.transform, true);
 
