@@ -121,6 +121,21 @@ public class HazardTests
 	}
 
 	[Fact]
+	public void AFloatedFlockComesBackToRestOnTheFloe()
+	{
+		GameManager gm = Play.Run();
+		App.Wait(1);
+		App.Click("ClickButton2");
+		App.Wait(4.6f);
+		// Thrown up under the floating flock just before gravity comes back, as a strike throws it.
+		gm.Boat.GetComponent<Rigidbody>().AddForce(Vector3.up * 12, ForceMode.VelocityChange);
+		App.Wait(2.5f);
+		float floe = gm.Boat.transform.position.y;
+		Assert.All(Flock(gm), p => Assert.True(p.useGravity && p.transform.position.y > floe + 1.5f));
+		Assert.Equal(5, Flock(gm).Length);
+	}
+
+	[Fact]
 	public void ThePredatorCirclesThenStrikesOneSideAndTheFloeIsPushedOnThatSide()
 	{
 		GameManager gm = Play.Run(("vibrate", 0));

@@ -286,7 +286,7 @@ namespace UnityEngine
 		/// </summary>
 		static void Rest(Collider mine, Rigidbody body, Collider other, Rigidbody otherBody, float dt)
 		{
-			if (body == null || body.isKinematic || !body.useGravity) return;
+			if (body == null || body.isKinematic) return;
 			Bounds m = mine.bounds;
 			float top = Top(other, m.center);
 			float fall = Math.Max(0f, -(body.velocity.y - (otherBody == null ? 0 : otherBody.velocity.y))) * dt;
