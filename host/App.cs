@@ -29,14 +29,54 @@ public static class App
 	}
 
 	/// <summary>
-	/// Starts the app at SCENE. Loading and TotalScene start as the app does; any other scene is reached
-	/// the way the app reaches it, through the Loading scene's start-up first.
+	/// Starts the app at SCENE, signed in to the sign-in service unless signedOut. Loading and TotalScene
+	/// start as the app does; any other scene is reached as the player reaches it: Loading's start-up hands
+	/// over to the game scene (the tutorial on a first install; Game_pad on an iPad), and from there the
+	/// bottom bar's button leads to the Penguins, Fish, Location and Gotcha scenes.
 	/// </summary>
-	public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.Android, string dataDir = null)
+	public static string Start(string scene, RuntimePlatform platform = RuntimePlatform.Android, string dataDir = null, bool signedOut = false)
 	{
 		Reset(platform, dataDir);
-		if (scene != "Loading" && scene != "TotalScene") StandIn.LoadScene("Loading");
-		StandIn.LoadScene(scene);
+		StandIn.SignInSucceeds = !signedOut;
+		return Reach(scene);
+	}
+
+	static readonly Dictionary<string, string> barButtons = new Dictionary<string, string>
+		{ { "Penguins", "Penguin" }, { "Fish", "Fish" }, { "Location", "Location" }, { "Gotcha", "Prize" } };
+
+	/// <summary>Reaches SCENE from the app's start, as Start says; what the bar's button answered when it led nowhere.</summary>
+	public static string Reach(string scene)
+	{
+		if (scene == "Game_pad") SystemInfo.deviceName = "iPad";
+		StandIn.LoadScene(scene == "TotalScene" ? scene : "Loading");
+		FirstFrame();
+		if (scene == "Loading" || scene == "TotalScene") return "ok";
+		LeaveLoading();
+		string button, answer = "ok";
+		if (barButtons.TryGetValue(scene, out button) && Application.loadedLevelName.StartsWith("Game"))
+		{
+			answer = Click(button);
+			LeaveLoading();
+		}
+		return answer;
+	}
+
+	/// <summary>Runs frames until the Loading scene hands over (it takes some 4 s at the most).</summary>
+	static void LeaveLoading()
+	{
+		for (int i = 0; i < 300 && Application.loadedLevelName == "Loading"; i++) Frame();
+	}
+
+	/// <summary>A player sees a loaded scene after its first frame: that frame runs before anything else.</summary>
+	static void FirstFrame()
+	{
+		for (int i = 0; i < 10 && StandIn.FirstFrameDue; i++) StandIn.Step();
+	}
+
+	static void Frame()
+	{
+		StandIn.Step();
+		FirstFrame();
 	}
 
 	public static string Command(string line)
@@ -55,11 +95,12 @@ public static class App
 					Side(s[0] == "left", float.Parse(s[1], CultureInfo.InvariantCulture));
 					return "ok";
 				case "tilt": StandIn.Tilt(float.Parse(arg, CultureInfo.InvariantCulture)); return "ok";
-				case "key": StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); StandIn.Step(); return "ok";
+				case "key": StandIn.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg)); Frame(); return "ok";
 				case "print": return Print(arg);
 				case "prefs": return Prefs(arg);
 				case "ducks": return Ducks().ToString();
 				case "scene": return Application.loadedLevelName;
+				case "focus": StandIn.Focus(bool.Parse(arg)); return "ok";
 				default: return "unknown command: " + p[0];
 			}
 		}
@@ -69,7 +110,11 @@ public static class App
 		}
 	}
 
-	public static void Wait(float seconds) { StandIn.Run(seconds); }
+	public static void Wait(float seconds)
+	{
+		StandIn.Run(seconds);
+		FirstFrame();
+	}
 
 	/// <summary>An active object by name or path; failing that, an inactive one.</summary>
 	public static GameObject Find(string name)
@@ -104,18 +149,19 @@ public static class App
 		Collider c = go.GetComponent<Collider>();
 		if (c == null || !c.enabled) return name + ": not clickable";
 		go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-		StandIn.Step();
+		Frame();
 		return "ok";
 	}
 
-	/// <summary>A tap on the object's position, seen through the main camera.</summary>
+	/// <summary>A tap on the object's position, seen through the main camera; none where that is off the screen.</summary>
 	public static string Touch(string name)
 	{
 		GameObject go = Tappable(name);
 		if (go == null) return name + ": no active object";
 		Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+		if (screen.x < 0 || screen.x > Screen.width || screen.y < 0 || screen.y > Screen.height) return name + ": off screen";
 		StandIn.Touch(new Vector2(screen.x, screen.y), TouchPhase.Began);
-		StandIn.Step();
+		Frame();
 		return "ok";
 	}
 
@@ -128,7 +174,7 @@ public static class App
 		for (int i = 0; i < frames; i++)
 		{
 			StandIn.Touch(at, i == 0 ? TouchPhase.Began : TouchPhase.Stationary);
-			StandIn.Step();
+			Frame();
 		}
 	}
 

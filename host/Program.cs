@@ -2,23 +2,27 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// dotnet run --project host -- [SCENE] [--platform Android|IPhonePlayer|...] [--data DIR]
-/// Loads SCENE (Loading by default), prints the Debug output and each scene change, then reads one command a line.
+/// dotnet run --project host -- [SCENE] [--platform Android|IPhonePlayer|...] [--data DIR] [--signed-out]
+/// Reaches SCENE (Loading by default) as the app does, prints the Debug output and each scene change, then
+/// reads one command a line.
 /// </summary>
 public static class Program
 {
 	public static int Main(string[] args)
 	{
 		string scene = "Loading", data = null;
+		bool signedOut = false;
 		RuntimePlatform platform = RuntimePlatform.Android;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--platform" && i + 1 < args.Length) platform = (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), args[++i]);
 			else if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
+			else if (args[i] == "--signed-out") signedOut = true;
 			else scene = args[i];
 		}
 		StandIn.LogSink = Console.WriteLine;
-		App.Start(scene, platform, data);
+		string reached = App.Start(scene, platform, data, signedOut);
+		if (reached != "ok") Console.WriteLine(reached);
 		string line;
 		while ((line = Console.ReadLine()) != null)
 		{

@@ -7,9 +7,8 @@ public class GotchaTests
 {
 	static void StartWithDucks(int ducks, params (string key, object value)[] prefs)
 	{
-		Play.Start("Gotcha", prefs.Append(("AppRunCount", 1)).ToArray());
-		EncryptIO.SetIntData("duck", ducks, EncryptIO.secretKey);
-		App.Wait(0.1f);
+		Play.Open("Prize", ducks, prefs);
+		Assert.Equal("Gotcha", Application.loadedLevelName);
 	}
 
 	static string Sprite(string name) { return Play.Get<UISprite>(name).spriteName; }
@@ -83,6 +82,7 @@ public class GotchaTests
 	public void ATeamPrizeIsOwnedShownAndAppliedThroughLoading()
 	{
 		StartWithDucks(20);
+		StandIn.SetSeed(7);
 		App.Click("box_1");
 		Assert.Equal("penguins_22_1", Sprite("image_penguin"));
 		Assert.Equal("WIZZARD PENGUIN", Play.Text("ItemName"));
@@ -138,6 +138,7 @@ public class GotchaTests
 	public void TheDrawOfThe31stTeamPaysThePenguinCollectionOnce()
 	{
 		StartWithDucks(20, ("OwnPenguinTeam", 30));
+		StandIn.SetSeed(7);
 		App.Click("box_1");
 		Assert.Equal(100, StandIn.Achievements["ACHIEVEMENT_ID_PENGUIN_MASTER"]);
 		// Team 22 drawn, then team 28 paid by the achievement: 30 + 2.
@@ -166,7 +167,7 @@ public class GotchaTests
 		App.Click("box_1");
 		App.Click("Retry");
 		Assert.Equal("Gotcha", Application.loadedLevelName);
-		App.Wait(0.1f);
+		// The scene shows after its first frame: its boxes hear a click at once.
 		App.Click("box_1");
 		Assert.Equal(10, App.Ducks());
 		App.Click("Exit");

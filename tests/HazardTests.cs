@@ -87,6 +87,9 @@ public class HazardTests
 		GameManager gm = Play.Run();
 		gm.SendMessage("CreateUfo");
 		Transform ufo = gm.UfoCreate.transform.GetChild(0), ship = ufo.GetChild(0);
+		ufo.position = new Vector3(40, 10, 10);
+		Assert.Equal("UFO: off screen", App.Touch("UFO"));
+		Assert.False(ship.Find("UFO_Broken").gameObject.activeSelf);
 		ufo.position = new Vector3(0, 10, 10);
 		App.Wait(0.2f);
 		Assert.NotEmpty(ship.GetComponentsInChildren<CharacterMove>());

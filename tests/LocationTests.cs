@@ -13,9 +13,7 @@ public class LocationTests
 	[Fact]
 	public void TheScreenShowsTitlesAndDucksClearsTheBadgeOpensThePopupAndStartsTheGame()
 	{
-		Play.Start("Location", ("AppRunCount", 1), ("skinAlram", 1));
-		EncryptIO.SetIntData("duck", 42, EncryptIO.secretKey);
-		App.Wait(0.1f);
+		Play.Open("Location", 42, ("skinAlram", 1));
 		Assert.Equal("CHOOSE", Play.Text("context1"));
 		Assert.Equal("YOUR LOCATION", Play.Text("context2"));
 		Assert.Equal("42", Play.Text("duckCount"));
@@ -121,9 +119,7 @@ public class LocationTests
 	[Fact]
 	public void BuyingOwnsAndAppliesTheLocationRebuildsTheListAndKeepsTheDucks()
 	{
-		Play.Start("Location", ("AppRunCount", 1), ("ownSkin", Owned));
-		EncryptIO.SetIntData("duck", 30, EncryptIO.secretKey);
-		App.Wait(0.1f);
+		Play.Open("Location", 30, ("ownSkin", Owned));
 		App.Click("Skin_02");
 		App.Click("buyButton");
 		Assert.False(Play.Active("BuyPopup"));

@@ -93,6 +93,8 @@ public class MenuTests
 	{
 		Menu();
 		Assert.True(Play.Active("First"));
+		// The rewarded ad that Loading fetched is used up.
+		Heyzap.HZIncentivizedAd.Show();
 		RunEndsRolling(95);
 		Assert.False(Play.Active("First"));
 		Assert.False(Play.Active("Reward"));
@@ -238,8 +240,9 @@ public class MenuTests
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Play.Active("PausePanel"));
 		Assert.True(TempstaticMemory.isGameStart);
-		StandIn.Focus(false);
+		App.Command("focus false");
 		Assert.Equal(0, Time.timeScale);
+		Assert.True(Play.Active("PausePanel"));
 	}
 
 	[Fact]

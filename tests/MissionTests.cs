@@ -52,9 +52,9 @@ public class MissionTests
 	[Fact]
 	public void SharesAreCountedAndReportedAgainstOneTenTwentyAndThirty()
 	{
-		Play.Start("Game", ("AppRunCount", 1), ("ShareCount", 9));
+		App.Reset(RuntimePlatform.Android, Play.NewData(("AppRunCount", 1), ("ShareCount", 9)));
 		TempstaticMemory.firstGameStart = false; // as after the first run
-		App.Wait(0.5f);
+		App.Reach("Game");
 		Assert.Equal("ok", App.Click("Share"));
 		Assert.Equal(10, PlayerPrefs.GetInt("ShareCount"));
 		Assert.Equal(new[] { 100, 100, 50, 33.33 }, new[] { "SHARE_1", "SHARE_10", "SHARE_20", "SHARE_30" }.Select(id => Kept(id)), new Tolerance());
@@ -110,10 +110,8 @@ public class MissionTests
 		App.Click("Achievement");
 		Assert.True(Play.Logged("[social] Leaderboard") && Play.Logged("[social] Achievements"));
 
-		App.Reset(RuntimePlatform.Android, Play.NewData(("AppRunCount", 1), ("OwnFishCount", 10)));
-		StandIn.SignInSucceeds = false;
-		StandIn.LoadScene("Loading");
-		StandIn.LoadScene("Game");
+		App.Start("Game", RuntimePlatform.Android, Play.NewData(("AppRunCount", 1), ("OwnFishCount", 10)), true);
+		StandIn.SetSeed(7);
 		App.Wait(0.5f);
 		Assert.Equal("Rank: not clickable", App.Click("Rank"));
 		Assert.Equal("Achievement: not clickable", App.Click("Achievement"));

@@ -38,8 +38,9 @@ public class PartsTests
 	{
 		Play.Start("Game", ("AppRunCount", 1));
 		Transform one = App.Find("CloudGroup1").transform, two = App.Find("CloudGroup2").transform;
+		Vector3 start = one.localPosition;
 		App.Wait(1);
-		Near(new Vector3(1.8f, 0, 0), one.localPosition);
+		Near(start + new Vector3(1.8f, 0, 0), one.localPosition);
 		Assert.Equal(Vector3.zero, two.localPosition);
 		(Transform group, float x, float one, float two)[] steps =
 		{
@@ -110,6 +111,8 @@ public class PartsTests
 	public void LabelsTakeTheFontAndUpperCaseTheDebugLabelsTellSignInSizesAndDeviceAndTheDuckButtonLogs()
 	{
 		Play.Start("Game", ("AppRunCount", 1));
+		// The scene again, the label filled before its Start.
+		StandIn.LoadScene("Game");
 		Play.Get<UILabel>("FishCount").text = "fish";
 		App.Wait(0.1f);
 		Assert.Equal("FISH", Play.Text("FishCount"));

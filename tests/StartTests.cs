@@ -8,8 +8,8 @@ public class StartTests
 	public void FirstLaunchReadsTheLanguageSetsUpAndAsksForTheTutorial()
 	{
 		Play.Start("Loading");
-		Assert.Equal("Tutorial", StandIn.Requested);
-		Assert.Equal("LOADING", Play.Text("LoadingLabel"));
+		Assert.Equal("Tutorial", Application.loadedLevelName);
+		Assert.Equal("PENGUIN", TempstaticMemory.Penguin_Button_Name);
 		Assert.Equal("Game", TempstaticMemory.sceneName);
 		Assert.Equal(1920, Screen.height);
 		Assert.NotNull(EncryptIO.secretKey);
@@ -30,6 +30,19 @@ public class StartTests
 		Assert.Equal("Game", StandIn.Requested);
 		Assert.True(bar.value >= 0.99f);
 		Assert.False(TempstaticMemory.isFirstInstall);
+	}
+
+	[Fact]
+	public void AStartAtAnotherSceneGoesThroughLoadingAndTheGameScene()
+	{
+		Play.Start("Game", ("AppRunCount", 1));
+		Assert.True(Heyzap.HZIncentivizedAd.IsAvailable());
+		Assert.Equal(2, PlayerPrefs.GetInt("AppRunCount"));
+		Play.Start("Location", ("AppRunCount", 1), ("ownSkin", "2222211111111111111111111111"), ("skinNumber", 5));
+		Assert.Equal("Location", Application.loadedLevelName);
+		Assert.Equal(Color.yellow, App.Find("Skin_05/Name").GetComponent<UILabel>().color);
+		Play.Start("Location");
+		Assert.Equal("Tutorial", Application.loadedLevelName);
 	}
 
 	[Fact]
@@ -62,7 +75,7 @@ public class StartTests
 		{
 			CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
 			Assert.Null(SmartLocalization.LanguageManager.Instance.GetSystemLanguageEnglishName());
-			Play.Start("Loading");
+			Play.Start("Loading", ("AppRunCount", 1));
 			Assert.Equal("LOADING", Play.Text("LoadingLabel"));
 			Assert.Equal("PENGUIN", TempstaticMemory.Penguin_Button_Name);
 		}

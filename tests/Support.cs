@@ -18,11 +18,12 @@ public static class Play
 		return dir;
 	}
 
-	/// <summary>Starts the app at that scene with a data folder that has these prefs.</summary>
+	/// <summary>Starts the app with a data folder that has these prefs and reaches that scene as the player does.</summary>
 	public static void Start(string scene, params (string key, object value)[] prefs)
 	{
-		App.Start(scene, RuntimePlatform.Android, NewData(prefs));
+		App.Reset(RuntimePlatform.Android, NewData(prefs));
 		StandIn.SetSeed(7);
+		App.Reach(scene);
 	}
 
 	/// <summary>The game scene on a later launch (AppRunCount 1), its menu ready.</summary>
@@ -31,6 +32,16 @@ public static class Play
 		Start("Game", prefs.Append(("AppRunCount", 1)).ToArray());
 		App.Wait(0.5f);
 		return Get<GameManager>("GameManager");
+	}
+
+	/// <summary>The game scene on a later launch with these ducks, then that button of its bottom bar.</summary>
+	public static void Open(string button, int ducks, params (string key, object value)[] prefs)
+	{
+		Game(prefs);
+		EncryptIO.SetIntData("duck", ducks, EncryptIO.secretKey);
+		App.Wait(0.3f);
+		App.Click(button);
+		App.Wait(1);
 	}
 
 	/// <summary>The game scene on a later launch with the first run begun from the menu's Start.</summary>

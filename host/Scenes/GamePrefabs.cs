@@ -197,12 +197,16 @@ public static class GamePrefabs
 		}
 	}
 
-	/// <summary>The game camera; SoundChecker switches its listener.</summary>
+	/// <summary>
+	/// The game camera; SoundChecker switches its listener. It shows x -39 to 25 on the phone's portrait
+	/// screen, all that the scripts put up to be tapped: UFOs stop at x 9 to 21 or -22.9 to -38, mines rise
+	/// at -28.8 to 10.9, rafts and ducks float along the road, fish swim at -24 to 24.
+	/// </summary>
 	public static SoundChecker GameCamera(Transform parent)
 	{
 		Camera camera = Build.Camera("GAMECamera", parent, true);
-		camera.transform.localPosition = new Vector3(0, 2, -50);
-		camera.orthographicSize = 17;
+		camera.transform.localPosition = new Vector3(-7, 2, -50);
+		camera.orthographicSize = 57;
 		camera.gameObject.AddComponent<AudioListener>();
 		return camera.gameObject.AddComponent<SoundChecker>();
 	}

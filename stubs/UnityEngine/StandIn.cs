@@ -42,7 +42,7 @@ namespace UnityEngine
 			World.Clear();
 			frame = fixedStep = 0;
 			fixedAccumulator = 0;
-			pendingScene = null; pendingOperation = null; Requested = null;
+			pendingScene = null; pendingOperation = null; Requested = null; FirstFrameDue = false;
 			Log.Clear(); ErrorCount = 0;
 			AndroidCalls.Clear();
 			SignInSucceeds = true; RewardedAdCompletes = true; PurchasesSucceed = false;
@@ -82,6 +82,7 @@ namespace UnityEngine
 			try { builder(); }
 			finally { World.building = false; }
 			World.ActivateAll();
+			FirstFrameDue = true;
 		}
 
 		internal static AsyncOperation RequestScene(string name)
@@ -94,6 +95,9 @@ namespace UnityEngine
 		/// <summary>The scene that LoadLevel last asked for.</summary>
 		public static string Requested { get; private set; }
 
+		/// <summary>A scene was loaded and its first frame has not run yet.</summary>
+		public static bool FirstFrameDue { get; private set; }
+
 
 		/// <summary>Runs an action at the start of the next frame (the ad stand-ins answer this way).</summary>
 		public static void Later(Action action) { laterActions.Add(action); }
@@ -103,6 +107,7 @@ namespace UnityEngine
 		public static void Step()
 		{
 			frame++;
+			FirstFrameDue = false;
 			float dt = 1f / (Application.targetFrameRate > 0 ? Application.targetFrameRate : 30);
 			Time.deltaTime = dt * Time.timeScale;
 			Time.time += Time.deltaTime;
