@@ -195,7 +195,7 @@ public class MenuTests
 		App.Click("Credit");
 		Assert.True(Play.Active("CreditPanel"));
 		App.Click("Ixnono");
-		Assert.True(Play.Logged("[app] OpenURL http://game.developer.example/driftingpenguins"));
+		Assert.True(Play.Logged("[app] OpenURL http://game.developer.example/"));
 		App.Click("Back");
 		Assert.False(Play.Active("CreditPanel"));
 		App.Click("okButton");

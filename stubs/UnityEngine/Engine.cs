@@ -27,7 +27,7 @@ namespace UnityEngine
 		public static int targetFrameRate;
 		/// <summary>The platform the host chose (Android unless told otherwise).</summary>
 		public static RuntimePlatform platform = RuntimePlatform.Android;
-		public static string bundleIdentifier = "com.melvifen.driftingpenguins";
+		public static string bundleIdentifier = "com.example.penguins";
 		public static SystemLanguage systemLanguage { get { return LanguageOf(CultureInfo.CurrentUICulture); } }
 
 		internal static SystemLanguage LanguageOf(CultureInfo culture)
