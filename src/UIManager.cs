@@ -34,6 +34,8 @@ public class UIManager : MonoBehaviour {
 			PlayerPrefs.SetFloat("BestTime", best);
 		}
 		menu.SetActive(true);
+		// The bar missed what the run changed while it was hidden (ducks reaching 15, the first run).
+		menu.SendMessage("RefreshButtons");
 		ResultCount.SetActive(true);
 		timeLabel.text = time.ToString("0#");
 		bestLabel.text = TempstaticMemory.Best_Name + " " + best.ToString("0#");

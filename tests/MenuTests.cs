@@ -78,6 +78,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void DucksReachingFifteenInARunOpenThePrizeAndShareWhenTheMenuComesBack()
+	{
+		Menu(14);
+		App.Click("Start");
+		EncryptIO.SetIntData("duck", 17, EncryptIO.secretKey);
+		App.Wait(0.5f);
+		App.Find("GameManager").SendMessage("EndSignal");
+		App.Wait(0.5f);
+		Assert.True(Clickable("Prize"));
+		Assert.True(Clickable("Share"));
+	}
+
+	[Fact]
 	public void TheAdRemoverIsHiddenOncePaidAndItsPurchaseIsRefused()
 	{
 		Menu();
