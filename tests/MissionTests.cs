@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -75,6 +76,9 @@ public class MissionTests
 		Play.Run(("ownSkin", skins), ("OwnPenguinTeam", 30), ("OwnFishCount", 44));
 		App.Wait(3);
 		App.Touch("Fish");
+		// Each report is answered a frame later; the collections are reported on the first answers.
+		StandIn.Step();
+		StandIn.Step();
 		Assert.Equal(100, Kept("SKIN_MASTER"));
 		Assert.Equal(100, Kept("PENGUIN_MASTER"));
 		Assert.Equal(new string('2', 28), PlayerPrefs.GetString("ownSkin").Substring(0, 28));
@@ -99,6 +103,26 @@ public class MissionTests
 		Assert.Equal(16, App.Ducks());
 		EndRun();
 		Assert.True(Play.Active("Game/UIRoot/BottomButton/Penguin/new"));
+	}
+
+	[Fact]
+	public void ARunEndedPastFiftySecondsIsPaidWhenStartReloadsAsTheInterstitialShows()
+	{
+		Play.Run();
+		App.Wait(1);
+		// The last two-second report fell short; the run ends at 50.5 s on its own clock.
+		typeof(ScoreDisplay).GetField("_time", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Play.Get<ScoreDisplay>("HUD"), 50.5f);
+		EndRun();
+		int ducks = App.Ducks();
+		// Start in the frame in which the ads' 0.3 s delay ends (EndRun's 3 frames, 5 more, the tap's):
+		// the second Start shows the interstitial as the scene reloads.
+		App.Wait(5 / 30f);
+		App.Click("Start");
+		App.Wait(0.1f);
+		Assert.Equal(100, Kept("TIME_2"));
+		Assert.Equal(ducks + 3 + 3, App.Ducks()); // TIME_1 and TIME_2
+		Assert.Equal(0, StandIn.ErrorCount);
+		Assert.Contains("[ads] interstitial hide", StandIn.Log.Skip(StandIn.Log.LastIndexOf("[scene] Game")));
 	}
 
 	[Fact]

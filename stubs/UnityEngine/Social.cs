@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's sign-in service (UnityEngine.Social): a local user that authenticates
-// (unless StandIn.SignInSucceeds is false) and keeps the achievement progress it is told.
+// (unless StandIn.SignInSucceeds is false) and keeps the achievement progress it is told; it answers a report
+// on the next frame (StandIn.Later), never inside the call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -43,7 +44,7 @@ namespace UnityEngine
 				double old;
 				progress[achievementID] = progress.TryGetValue(achievementID, out old) ? Math.Max(old, value) : value;
 			}
-			if (callback != null) callback(ok);
+			if (callback != null) StandIn.Later(() => callback(ok));
 		}
 
 		public static void ShowLeaderboardUI() { Debug.Log("[social] Leaderboard"); }

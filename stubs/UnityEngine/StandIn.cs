@@ -99,7 +99,8 @@ namespace UnityEngine
 		public static bool FirstFrameDue { get; private set; }
 
 
-		/// <summary>Runs an action at the start of the next frame (the ad stand-ins answer this way).</summary>
+		/// <summary>Runs an action in the next frame, after that frame's first Start calls, so a scene loaded
+		/// meanwhile has started (the outside services answer this way).</summary>
 		public static void Later(Action action) { laterActions.Add(action); }
 		static readonly List<Action> laterActions = new List<Action>();
 
@@ -115,9 +116,8 @@ namespace UnityEngine
 
 			Action[] now = laterActions.ToArray();
 			laterActions.Clear();
-			foreach (Action a in now) Guard(a);
-
 			CallStarts();
+			foreach (Action a in now) Guard(a);
 			fixedAccumulator += Time.deltaTime;
 			float frameDelta = Time.deltaTime, frameTime = Time.time;
 			while (fixedAccumulator >= Time.fixedDeltaTime - 1e-6f && Time.timeScale > 0)
