@@ -298,9 +298,9 @@ public class BottomButtonController : MonoBehaviour
 			int value = EncryptIO.GetIntData("duck", EncryptIO.secretKey);
 			EncryptIO.SetIntData("duck", value + 20, EncryptIO.secretKey);
 		}
-		// Sound comes back when the ad ends, completed or not, only if the saved sound setting is
-		// on, which defaults to on.
-		else if(adState.Equals ("hide") && PlayerPrefs.GetInt("sound", 1) == 1)
+		// Sound comes back when the ad ends, completed or not, or fails to show, only if the saved
+		// sound setting is on, which defaults to on.
+		else if((adState.Equals ("hide") || adState.Equals ("failed")) && PlayerPrefs.GetInt("sound", 1) == 1)
 			SoundChecker.getInstance().SoundControl(1);
 	}
 }

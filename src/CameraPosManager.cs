@@ -26,7 +26,8 @@ public class CameraPosManager
 		case "Penguin": return penguin_camera_pos;
 		case "Location": return location_camera_pos;
 		case "Fish": return fish_camera_pos;
-		// Unknown names, including "Gotcha", fall back to the loading position.
+		case "Gotcha": return gotcha_camera_pos;
+		// Unknown names fall back to the loading position.
 		default: 		return Vector3.zero;
 		}
 		

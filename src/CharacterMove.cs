@@ -405,6 +405,7 @@ public class CharacterMove : MonoBehaviour
 		windPower = initWindPower + windAddPower;
 		power = 40f;
 		mass = 490f;
+		characterRigid.mass = mass;
 	}
 	
 	/// <summary>

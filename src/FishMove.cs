@@ -58,6 +58,7 @@ public class FishMove : MonoBehaviour {
 			transform.localEulerAngles = rightRotate;
 		}else {
 			transform.localPosition = new Vector3(rightX, randY, 0);
+			transform.localEulerAngles = Vector3.zero;
 		}
 	}
 

@@ -280,6 +280,7 @@ public class GameManager : MonoBehaviour {
 			{
 				PhaseState	(i);
 			}
+			stage = stageLength-1;
 		}else{
 			PhaseState	(stage);
 		}

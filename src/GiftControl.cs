@@ -112,6 +112,9 @@ public class GiftControl : MonoBehaviour {
             }
 
             Transform penguins = transform.FindChild("Penguins");
+            // Riders of a raft that left untouched go back to the pool before the new ones board.
+            for (int i = penguins.childCount - 1; i >= 0; i--)
+                PenguinOut(penguins.GetChild(i).gameObject);
 
             for (int i = 0; i < penguin_count; i++)
             {

@@ -192,10 +192,10 @@ public class IceControl : MonoBehaviour {
             temp.y = Mathf.Sin(move_Y * PI) * y_max;
             transform.localPosition = temp;
 
-            // Near the bottom of a bob the trigger is disarmed, so a check in that frame shows no
-            // dive effect.
-            if (temp.y < -0.49f && oneEffectTrigger) {
-                oneEffectTrigger = false;
+            // Near the bottom of a bob a check is dropped, so a check in that frame shows no dive
+            // effect.
+            if (temp.y < -0.49f && check) {
+                check = false;
             }
 
             if (check) {

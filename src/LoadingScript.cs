@@ -140,7 +140,7 @@ public class LoadingScript : MonoBehaviour {
 
 		// These languages need a font with their glyphs; the rest use a Latin display font.
 		if (supportedLanguage.Equals("Korean") ||
-		    supportedLanguage.Equals("Japan") ||
+		    supportedLanguage.Equals("Japanese") ||
 		    supportedLanguage.Equals("Russian") ||
 		    supportedLanguage.Equals("zh-CHS") ||
 		    supportedLanguage.Equals("zh-CHT")) {
@@ -152,9 +152,10 @@ public class LoadingScript : MonoBehaviour {
 
 		TempstaticMemory.numeric_Font_Name = Resources.Load("006_Font/BEBAS___") as Font;
 		
-		// A resource named after the language must exist; otherwise json_resource is null and
-		// parsing throws.
+		// A language with no resource named after it reads the English one.
 		TextAsset json_resource = Resources.Load("999_Database/Language/"+supportedLanguage) as TextAsset;
+		if (json_resource == null)
+			json_resource = Resources.Load("999_Database/Language/English") as TextAsset;
 		JsonData json_data = JsonMapper.ToObject (json_resource.text);
 		
 		TempstaticMemory.Penguin_Button_Name = json_data ["Menu"]["Buttons"]["Penguin"].ToString ().ToUpper ();

@@ -38,6 +38,7 @@ public class PlayerControl : MonoBehaviour {
     private PenguinsData data;
     private int count;
     private bool stormWind = false;//폭풍은 false
+    private int windCount = 0;
     private float deltaX = 0.015f;
     private bool isBearAttack = false;
     private float[] force = new float[] { 100f, 150f };
@@ -268,8 +269,7 @@ public class PlayerControl : MonoBehaviour {
         plus_icon.SetActive(true);
         TempstaticMemory.penguinCount = count;
 
-        // Joins the flock average only after 0.5 seconds; it counts toward count at once, so the
-        // average is pulled toward zero meanwhile.
+        // Joins the flock average only after 0.5 seconds; it counts toward count at once.
         StartCoroutine("waitForAddList", penguin);
         // Late arrivals get any magnet or UFO flow effect already running on the others.
         if (isMag) {
@@ -358,6 +358,10 @@ public class PlayerControl : MonoBehaviour {
     /// the flag recentres 1 second after it ends.
     /// </summary>
     IEnumerator WindAttack(char direction /*X좌표값의 상대성을 고려하여 char형으로 입력한다*/) {
+        // Gusts overlap late in a run: only the storm clears its own flag, and the sound stays on
+        // until the last gust ends.
+        bool storm = stormWind;
+        windCount++;
         windSound.SetActive(true);//최초작동시 ON
         if (direction == 'l') {
             windEffect.SetTrigger("Left");
@@ -386,12 +390,13 @@ public class PlayerControl : MonoBehaviour {
             flag.SendMessage("EndWindAnimation");//중앙정렬해준다
 
         }
-        if (stormWind) {
+        if (storm) {
             stormWind = false;
         }
 
         windEffect.SetTrigger("Exit");
-        windSound.SetActive(false);//끄기
+        if (--windCount == 0)
+            windSound.SetActive(false);//끄기
 
     }
 
@@ -532,13 +537,13 @@ public class PlayerControl : MonoBehaviour {
             center += go.transform.localPosition;
             velocity += go.GetComponent<Rigidbody> ().velocity;
 		}
-		// Divides by count, not boids.Count, so penguins counted but not yet in boids pull the
-		// centre toward zero; a count of zero gives infinite or not-a-number values.
-		flockCenter = center / count;
+		// The mean of the penguins in boids; with none, both stay at zero.
+		float flockSize = Mathf.Max(boids.Count, 1);
+		flockCenter = center / flockSize;
 		flockCenter.y = 0;
 
 		velocity.y = 0;
-		flockVelocity = velocity / count;
+		flockVelocity = velocity / flockSize;
 		}
 	}
 

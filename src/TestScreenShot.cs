@@ -30,6 +30,11 @@ public class TestScreenShot : MonoBehaviour {
 	
 	}
 	
+	void OnDestroy()
+	{
+		ScreenshotHandler.ScreenshotFinishedSaving -= ScreenshotSaved;
+	}
+	
 	void SetDisplayData(int team)
 	{
 		int index = TempstaticMemory.tempskinNumber;
@@ -118,8 +123,11 @@ public class TestScreenShot : MonoBehaviour {
 	
 	IEnumerator screenShotPixel()
 	{
-		// ReadPixels needs the finished frame, so it runs after WaitForEndOfFrame.
+		// ReadPixels needs the finished frame, so it runs after WaitForEndOfFrame. The last
+		// capture's texture is released first.
 		yield return new WaitForEndOfFrame();	
+		if(partialShare != null)
+			Destroy(partialShare);
 	 	
 		if(isGameScene)
 		{

@@ -123,7 +123,7 @@ public class TotalLoadingScript : MonoBehaviour
 
         // These languages use the ariblk font; all others use steelfish_rg.
         if (Loaded_Font_Language_Name.Equals("Korean")
-            || Loaded_Font_Language_Name.Equals("Japan")
+            || Loaded_Font_Language_Name.Equals("Japanese")
             || Loaded_Font_Language_Name.Equals("Russian")
             || Loaded_Font_Language_Name.Equals("zh-CHS") 
             || Loaded_Font_Language_Name.Equals("zh-CHT"))
@@ -138,9 +138,10 @@ public class TotalLoadingScript : MonoBehaviour
         TempstaticMemory.numeric_Font_Name = Resources.Load<Font>("006_Font/BEBAS___");
 
 
-        // The JSON file must be named after the resolved language; a missing file leaves
-        // language_json null.
+        // The JSON file is named after the resolved language; without one the English file is read.
         TextAsset language_json = Resources.Load("999_Database/Language/" + Loaded_Font_Language_Name.ToString()) as TextAsset;
+        if (language_json == null)
+            language_json = Resources.Load("999_Database/Language/English") as TextAsset;
         JsonData oneLang = JsonMapper.ToObject(language_json.text);
 		TempstaticMemory.Penguin_Button_Name = oneLang ["Menu"] ["Buttons"] ["Penguin"].ToString().ToUpper();
 		TempstaticMemory.Location_Button_Name = oneLang ["Menu"] ["Buttons"] ["Location"].ToString().ToUpper();
@@ -198,7 +199,8 @@ public class TotalLoadingScript : MonoBehaviour
 
 
         time = 0;
-        // About five 0.1 s steps add 0.1 each, clamped to 1.
+        // Each 0.1 s step adds 0.1, clamped to 1. time gains one frame's delta a step, so at 30 fps
+        // about fifteen steps run and the bar fills.
         while (time <= 0.5f)
         {
             time += Time.deltaTime;

@@ -131,7 +131,7 @@ public class UFOControl : MonoBehaviour {
 	
 	void forcedPool()
 	{
-		StopCoroutine ("StartDelayUFO");
+		StopCoroutine ("DelayUFO");
 		catchedUFO = null;
 		ObjectPool.getInstance ().PoolObject (transform.parent.gameObject);
 	}

@@ -30,12 +30,13 @@ public class skinController : MonoBehaviour {
 	}
 	
 	void OnDisable () {
-		// Removes all three handlers since OnEnable may have attached any of them.
+		// Removes all three handlers since OnEnable may have attached any of them, and Skin_00's.
 		for(int i =0; i < skins.Length ; i++) {
 			UIEventListener.Get(skins[i]).onClick -= BuySkin;
 			UIEventListener.Get(skins[i]).onClick -= SelectSkin;
 			UIEventListener.Get(skins[i]).onClick -= AlertPopUp;
 		}
+		UIEventListener.Get(transform.FindChild("Skin_00").gameObject).onClick -= SelectSkin;
 	}
 	
 	void SkinInitProcess() {
@@ -59,7 +60,11 @@ public class skinController : MonoBehaviour {
 			tempGo.transform.FindChild("Name").GetComponent<UILabel>().color = Color.yellow;
 			changeSkinBack.atlas = bg_Atlas_2;
 			changeSkinBack.spriteName = "bg_sky";
-			changeSkinBack.SetDimensions(1700, 722);
+			if(Application.loadedLevelName.Equals("ETC_Scene")){
+				changeSkinBack.SetDimensions(1000, 470);
+			}else{
+				changeSkinBack.SetDimensions(1700, 722);
+			}
 		
 			locked = tempGo.transform.FindChild("lock").GetComponent<UISprite>();
 			locked.spriteName = check_sprite_name ;

@@ -206,6 +206,23 @@ public class HazardTests
 	}
 
 	[Fact]
+	public void AGustEndingAsAStormBeginsLeavesTheStormItsSevenSecondsAndItsSound()
+	{
+		GameManager gm = Play.Game();
+		Animator flag = gm.player.flag.GetComponent<Animator>();
+		gm.player.StartCoroutine("WindAttack", 'l');
+		App.Wait(4.5f);
+		gm.player.SendMessage("weatherEffect", 3);
+		App.Wait(2.5f);
+		Assert.True(gm.player.windSound.activeSelf);
+		App.Wait(4);
+		Assert.Equal(1, StandIn.Triggers(flag).Count(t => t == "end"));
+		Assert.True(gm.player.windSound.activeSelf);
+		App.Wait(3.5f);
+		Assert.False(gm.player.windSound.activeSelf);
+	}
+
+	[Fact]
 	public void WeatherSnowsRainsAndStormsOnTheFlockAndClearsAgain()
 	{
 		GameManager gm = Play.Game();

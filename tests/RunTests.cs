@@ -126,6 +126,20 @@ public class RunTests
 	}
 
 	[Fact]
+	public void AFishSwimsInFromTheEdgeItComesInAtEachTimeItIsReused()
+	{
+		Play.Run();
+		GameObject fish = ObjectPool.getInstance().GetObjectWithType("Fish", App.Find("Fish").transform);
+		for (int i = 0; i < 8; i++)
+		{
+			fish.GetComponent<FishMove>().ReFreshFish();
+			float x = fish.transform.localPosition.x;
+			App.Wait(0.1f);
+			Assert.True(Mathf.Abs(fish.transform.localPosition.x) < Mathf.Abs(x), i + ": " + x + " -> " + fish.transform.localPosition.x);
+		}
+	}
+
+	[Fact]
 	public void ATappedRaftHandsItsPenguinsToTheFlock()
 	{
 		Play.Run();
@@ -158,9 +172,11 @@ public class RunTests
 	{
 		Play.Run();
 		bool[] seen = new bool[2];
-		while (!seen[0] || !seen[1])
+		// Past the pool's three rafts: a reused raft carries only its new riders.
+		for (int i = 0; i < 5 || !seen[0] || !seen[1]; i++)
 		{
 			GameObject gift = ObjectPool.getInstance().GetObjectWithType("Gift");
+			Assert.Equal(gift.GetComponent<GiftControl>().getGiftPenguin, gift.transform.Find("Penguins").childCount);
 			bool leftward = gift.transform.position.x > 0;
 			seen[leftward ? 1 : 0] = true;
 			// Just before the end of its way: joint12 on the left, the end marker on the right.

@@ -105,7 +105,8 @@ namespace UnityEngine
 				if (obj.destroyed) continue;
 				GameObject go = obj as GameObject;
 				if (go != null) DestroyNow(go);
-				else DestroyNow((Component)obj);
+				else if (obj is Component) DestroyNow((Component)obj);
+				else obj.destroyed = true;
 			}
 		}
 
