@@ -89,10 +89,13 @@ public class UFOControl : MonoBehaviour {
 	
 	/// <summary>
 	/// Runs on each reuse from the pool to restore visibility and physics turned off by
-	/// disappearReady.
+	/// disappearReady, and to start the catches and their counts again.
 	/// </summary>
 	void appearReady()
 	{
+		successCount = 0;
+		isCatched = false;
+		catchedUFO = new List<GameObject>();
 		GetComponent<AudioSource>().enabled = true;
 		coll = GetComponent<BoxCollider>();
 		coll.enabled = false;
