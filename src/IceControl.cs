@@ -214,13 +214,13 @@ public class IceControl : MonoBehaviour {
                     _time = 0.5f;
                 } else if (TempstaticMemory.currentTime < 50) {
                     y_max = 0.4f;
-                    _time = (float)0.6;
+                    _time = 0.6f;
                 } else if (TempstaticMemory.currentTime < 70) {
                     y_max = 0.5f;
-                    _time = (float)0.7;
+                    _time = 0.7f;
                 } else {
                     y_max = 0.6f;
-                    _time = (float)0.95;
+                    _time = 0.95f;
                 }
             }
 

@@ -31,7 +31,7 @@ public class LabelTest : MonoBehaviour {
 			thisLabel.text = sizeResult;
 		}
 		else if (gameObject.name.Equals("DeviceName")) {
-			thisLabel.text = SystemInfo.deviceModel.ToString();
+			thisLabel.text = SystemInfo.deviceModel;
 		}
 	}
 }

@@ -82,7 +82,7 @@ public class LoadingScript : MonoBehaviour {
 	/// Picks the phone or pad scene and a fixed resolution.
 	/// </summary>
 	private void SwitchPhoneAndPad(bool isPhone) {
-		string DeviceName = SystemInfo.deviceName.ToString();
+		string DeviceName = SystemInfo.deviceName;
 		float dpi = Screen.dpi;
 		if (Application.platform == RuntimePlatform.IPhonePlayer) {
 			float ratio = (float)Screen.height/(float)Screen.width;
@@ -171,7 +171,7 @@ public class LoadingScript : MonoBehaviour {
 		
 		TempstaticMemory.Option_Setting_Name = json_data["Menu"]["Option"]["Setting"].ToString().ToUpper();
 		TempstaticMemory.language_data = json_data;
-		loading.text = json_data["Menu"]["Loading"].ToString().ToUpper().ToUpper();
+		loading.text = json_data["Menu"]["Loading"].ToString().ToUpper();
 		loading.trueTypeFont = TempstaticMemory.Font_Name;
 	}
 	

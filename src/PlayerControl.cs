@@ -104,7 +104,7 @@ public class PlayerControl : MonoBehaviour {
     void StartGame() {
         for (int i = 0; i < transform.childCount; i++) {
             GameObject penguin = transform.GetChild(i).gameObject;
-            if (penguin.gameObject.name.Equals("Penguin")) {
+            if (penguin.name.Equals("Penguin")) {
                 penguin.GetComponent<Rigidbody>().isKinematic = false;
                 penguin.GetComponent<Rigidbody>().useGravity = true;
             }

@@ -16,7 +16,7 @@ public class SceneManager : MonoBehaviour {
 	/// </summary>
 	public static SceneManager getInstance() {
 		if (instance == null) {
-			instance = (SceneManager)GameObject.Find ("TotalScene").GetComponent<SceneManager> ();
+			instance = GameObject.Find ("TotalScene").GetComponent<SceneManager> ();
 		}
 		
 		return instance;

@@ -76,7 +76,7 @@ public class TotalLoadingScript : MonoBehaviour
 
     void SwitchPhoneAndPad(bool isPhone)
     {
-        string device = SystemInfo.deviceName.ToString();
+        string device = SystemInfo.deviceName;
         
         // Android is treated like an iPad and gets the pad scene and resolution.
         if (device.Contains("iPad") || Application.platform == RuntimePlatform.Android)
@@ -139,7 +139,7 @@ public class TotalLoadingScript : MonoBehaviour
 
 
         // The JSON file is named after the resolved language; without one the English file is read.
-        TextAsset language_json = Resources.Load("999_Database/Language/" + Loaded_Font_Language_Name.ToString()) as TextAsset;
+        TextAsset language_json = Resources.Load("999_Database/Language/" + Loaded_Font_Language_Name) as TextAsset;
         if (language_json == null)
             language_json = Resources.Load("999_Database/Language/English") as TextAsset;
         JsonData oneLang = JsonMapper.ToObject(language_json.text);
@@ -155,7 +155,7 @@ public class TotalLoadingScript : MonoBehaviour
 		TempstaticMemory.Option_Setting_Name = oneLang ["Menu"] ["Option"] ["Setting"].ToString().ToUpper();
 
 		TempstaticMemory.language_data = oneLang;
-		loading.text = oneLang["Menu"]["Loading"].ToString().ToUpper().ToUpper();
+		loading.text = oneLang["Menu"]["Loading"].ToString().ToUpper();
 		loading.trueTypeFont = TempstaticMemory.Font_Name;
 	}
 

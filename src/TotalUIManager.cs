@@ -14,7 +14,7 @@ public class TotalUIManager : MonoBehaviour
 
     public static TotalUIManager getInstance() {
 		if (instance == null) {
-			instance = (TotalUIManager)GameObject.Find ("TotalScene").GetComponent<TotalUIManager> ();
+			instance = GameObject.Find ("TotalScene").GetComponent<TotalUIManager> ();
 		}
 		
 		return instance;
