@@ -464,10 +464,8 @@ public class CharacterMove : MonoBehaviour
 	{
 		// This edits the collider's material itself. OriginMaterialReturn restores the friction
 		// values read in Start. Calling this twice multiplies by 49.
-		PhysicMaterial temp = physicMat;
-		
-		temp.dynamicFriction *= 7f;
-		temp.staticFriction *= 7f;
+		physicMat.dynamicFriction *= 7f;
+		physicMat.staticFriction *= 7f;
 	}
 	
 	/// <summary>
@@ -476,9 +474,8 @@ public class CharacterMove : MonoBehaviour
 	/// </summary>
 	void RainEffect ()
 	{
-		PhysicMaterial temp = physicMat;
-		temp.dynamicFriction = 0;
-		temp.staticFriction = 0;
+		physicMat.dynamicFriction = 0;
+		physicMat.staticFriction = 0;
 	}
 	
 	/// <summary>
@@ -487,9 +484,8 @@ public class CharacterMove : MonoBehaviour
 	/// </summary>
 	void OriginMaterialReturn ()
 	{
-		PhysicMaterial temp = physicMat;
-		temp.staticFriction = _staticFriction;
-		temp.dynamicFriction = _dynamicFriction;
+		physicMat.staticFriction = _staticFriction;
+		physicMat.dynamicFriction = _dynamicFriction;
 	}
 
 }

@@ -57,20 +57,17 @@ public class FishsData : MonoBehaviour {
 		
 		
 		int onebits = 1;
-		int starts = 1;
 		int effect = value;
 		
 		if (effect > 39) {
 			effect -= 39;
 			fishState = PlayerPrefs.GetInt("FishStorage3",0);
 			newFishState = PlayerPrefs.GetInt("NewFishStorage3",0);
-			starts = 3;
 		}
 		else if (effect > 19) {
 			effect -= 19;
 			fishState = PlayerPrefs.GetInt("FishStorage2",0);
 			newFishState = PlayerPrefs.GetInt("NewFishStorage2",0);
-			starts = 2;
 		}
 		
 		int mask = 1;

@@ -189,7 +189,6 @@ public class GiftControl : MonoBehaviour {
         float initY = 1f;
         float destY = 8.5f;
         float moveY = initY;
-        float fixX = 0f;
 
         Transform duckAddImg = transform.FindChild("DuckAddSprite");
         

@@ -25,7 +25,6 @@ public class LocationUI : MonoBehaviour {
 		// Runs in Awake so positions are set before any Start reads them.
 		SwitchPhoneAndPad( TempstaticMemory.isPhone );
 		
-		string levelName = Application.loadedLevelName;
 		
 		
 	}
@@ -73,8 +72,6 @@ public class LocationUI : MonoBehaviour {
 			
 			popupButton.transform.localScale = new Vector3(1, 1, 1);
 			
-			Vector3 leftIsPoint = new Vector3(DuckUI.position.x, ice_berg1.position.y, 0);
-			Vector3 rightIsPoint = new Vector3(popupButton.transform.position.x, ice_berg1.position.y, 0);
 			
 		}
 		else
@@ -89,8 +86,6 @@ public class LocationUI : MonoBehaviour {
 			popupButton.transform.localScale = new Vector3(1.1f, 1.1f, 1.1f);
 
 			context.localPosition = new Vector2( 0f, -65f );
-			Vector3 leftIsPoint = new Vector3(DuckUI.position.x, ice_berg1.position.y, 0);
-			Vector3 rightIsPoint = new Vector3(popupButton.transform.position.x, ice_berg1.position.y, 0);
 			
 		}
 	}

@@ -37,9 +37,7 @@ public class MapsData : MonoBehaviour {
 	
 	public string MapsName(int number) {
 		
-		string name = "Map";
-		name = m_data["MapName"][number].ToString().ToUpper();
-		return name;
+		return m_data["MapName"][number].ToString().ToUpper();
 	}
 	
 	/// <summary>
@@ -53,8 +51,7 @@ public class MapsData : MonoBehaviour {
 
 		int skinNumber = 0;
 		for(int i=0;i<skins.Length;i++) {
-			char now = skins[i];
-			if (now == '2') {
+			if (skins[i] == '2') {
 				skinNumber += 1;
 			}
 		}

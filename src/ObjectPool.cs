@@ -207,7 +207,7 @@ public class ObjectPool : MonoBehaviour
             Mine.name = "Mine";
             // Scene mines that lack a MineMove get one, so every pooled mine can move.
             if (Mine.GetComponent<MineMove>() == null) {
-                MineMove _tempMineMove = Mine.AddComponent<MineMove>( );
+                Mine.AddComponent<MineMove>( );
             }
             ObjectPooled[(int)ObjectType.Mine].Add(Mine);
             Mine.SetActive(false);
@@ -221,7 +221,7 @@ public class ObjectPool : MonoBehaviour
             GameObject Mine = GameObject.Instantiate(eachObjects_Mine[0]);
             Mine.name = "Mine";
             if (Mine.GetComponent<MineMove>() == null) {
-                MineMove _tempMineMove = Mine.AddComponent<MineMove>( );
+                Mine.AddComponent<MineMove>( );
             }
             Mine.transform.parent = mineSpace.transform;
             PoolObject(Mine);

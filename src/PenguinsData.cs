@@ -404,7 +404,6 @@ public class PenguinsData : MonoBehaviour
 	/// to bit 1, and so on.
 	/// </summary>
 	public void setSpecialPenguin(int value = 0){
-		int one = 1;
 		int kind = 0;
 		int temp = value;
 		int saveNum = PlayerPrefs.GetInt("specialPenguin", 1);
@@ -418,7 +417,6 @@ public class PenguinsData : MonoBehaviour
 			temp -= 39;
 		}
 		int isFirst = 1;
-		bool isExist = false;
 		// Builds 1 << temp one shift at a time, e.g. temp 5 gives 32.
 		for(int i = 0; i < temp; i++){
 			isFirst <<= 1;
@@ -428,7 +426,7 @@ public class PenguinsData : MonoBehaviour
 		checksaveNum >>= temp;
 		// The team count rises only when the bit was not set yet, so repeat calls for one penguin
 		// count it once.
-		if ((checksaveNum & one) == 1) {
+		if ((checksaveNum & 1) == 1) {
 			Debug.Log("Existence");
 		} else {
 			PlayerPrefs.SetInt("OwnPenguinTeam", ++numberOfPenguinTeam);

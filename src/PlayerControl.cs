@@ -150,8 +150,7 @@ public class PlayerControl : MonoBehaviour {
 
     //시간종료전에는 활성되어있는 펭귄 개체수(count)를 변경할수있으므로 조건으로 걸어 활성 펭귄을 구한다.
     void TimeOver() {
-        int childCount;
-        if ((childCount = transform.childCount) > 0) {
+        if (transform.childCount > 0) {
             // Everything under this object is lifted one unit; only objects named Penguin are also
             // frozen.
             for (int i = 0; i < transform.childCount; i++) {
@@ -170,8 +169,7 @@ public class PlayerControl : MonoBehaviour {
 
     //설정된 미션내 목표를 달성했을때.
     void QuestEndGame() {
-        int childCount;
-        if ((childCount = transform.childCount) > 0) {
+        if (transform.childCount > 0) {
             for (int i = 0; i < transform.childCount; i++) {
                 GameObject penguin = transform.GetChild(i).gameObject;
                 if (penguin.name.Equals("Penguin")) {

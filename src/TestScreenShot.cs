@@ -177,8 +177,6 @@ public class TestScreenShot : MonoBehaviour {
 			Debug.Log(e.Message);
 		}
 		
-		string language = Application.systemLanguage.ToString();
-		string path_ = "Score.png";
 		
 		string _shareMessage= "Share File";
 		
@@ -216,7 +214,6 @@ public class TestScreenShot : MonoBehaviour {
 	void ScreenshotSaved()
 	{
 		Debug.Log("SAVE");
-		string url = "https://itunes.apple.com/app/idYOUR_APP_ID";
 		Screen.orientation = ScreenOrientation.Portrait;
 
 	}

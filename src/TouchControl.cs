@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Routes touches to tappable objects and steers penguins by screen side or by tilt, per the
@@ -23,7 +22,6 @@ public class TouchControl : MonoBehaviour {
 	bool isTouchControl;
 
     public TrackerControl trackAnimate;
-    static Dictionary<string, int> ic;
 	
 	void Start () {
 		mission = GetComponent<MissionControl> ();

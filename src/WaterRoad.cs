@@ -12,8 +12,7 @@ public class WaterRoad : MonoBehaviour {
 		int childCount = gameObject.transform.childCount;
 		track = new GameObject[childCount];
 		for(int i=0;i<childCount;i++) {
-			GameObject temp = gameObject.transform.GetChild(i).gameObject;
-			track[i] = temp;
+			track[i] = gameObject.transform.GetChild(i).gameObject;
 		}
 	}
 	

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Purchase popup for a location; the index is 1-based, matching the Skin_NN names.
@@ -46,7 +45,6 @@ public class buyController : MonoBehaviour {
 	}
 	
 	
-	private static Dictionary<string,int> iq;
 	
 	void ButtonAction(GameObject go)
 	{
