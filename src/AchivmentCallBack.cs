@@ -34,10 +34,10 @@ public class AchivmentCallBack : MonoBehaviour {
     /// </summary>
     void ReportResult(string result)
     {
-        string[] a = result.Split('/');
-        isSended = a[0].Equals("TRUE");
-        isSucceed = a[1].Equals("Success");
-        AchivmentId = a[2];
+        string[] parts = result.Split('/');
+        isSended = parts[0].Equals("TRUE");
+        isSucceed = parts[1].Equals("Success");
+        AchivmentId = parts[2];
 
         if (isSended && isSucceed)
         {

@@ -37,7 +37,7 @@ public class CharacterMove : MonoBehaviour
 	bool magnet;
 	Vector3 magnetPos;
 
-	float tempaddWind;
+	float savedWindPower;
 	float windAddPower;// 장비 착용시 침투수치
 	public float windPower;// 실제 바람수치
 
@@ -161,25 +161,25 @@ public class CharacterMove : MonoBehaviour
 			// 펭귄이 잡히지 않았을 때
 			if (!arrest) {
 				
-				Vector3 forceZeroPosition = transform.position;
+				Vector3 position = transform.position;
 				if (leftWind) { // 왼쪽 바람을 맞을 때
 					characterRigid.AddForce (Vector3.left * windPower);
 				} else if (rightWind) { // 오른쪽 바람을 맞을 때
 					characterRigid.AddForce (Vector3.right * windPower);
 				}
 				if (magnet) { // UFO 자석: 빔의 x 쪽으로, 가까이서는 약하게
-					characterRigid.AddForce (Vector3.right * Mathf.Clamp (magnetPos.x - forceZeroPosition.x, -1f, 1f) * windPower);
+					characterRigid.AddForce (Vector3.right * Mathf.Clamp (magnetPos.x - position.x, -1f, 1f) * windPower);
 				}
 
 				// Below y -14 the sprite is drawn behind (order 0). OnEnable and hitting BoatBody
 				// set it back to 1.
-				if (forceZeroPosition.y < -14f) {
+				if (position.y < -14f) {
 					_sprite.sortingOrder = 0;
 				}
 
 				// Below y -36.5 the penguin is out of play. The effect is put back under Effects
 				// and hidden before pooling, so it goes into the pool with the penguin.
-				if (forceZeroPosition.y < -36.5f) { // 물 끝
+				if (position.y < -36.5f) { // 물 끝
 					SendMessageUpwards ("RemoveArrayList", gameObject, SendMessageOptions.DontRequireReceiver);
 					SendMessageUpwards ("Die", SendMessageOptions.DontRequireReceiver);
 
@@ -193,9 +193,9 @@ public class CharacterMove : MonoBehaviour
 				// While caught, x is pinned to the parent and the penguin rises 10 units per
 				// second. Time.deltaTime inside FixedUpdate returns the fixed step.
 				Vector3 parentPosition = transform.parent.position;
-				Vector3 forceZeroPosition = transform.position;
-				forceZeroPosition.x = parentPosition.x;
-				transform.position = forceZeroPosition;
+				Vector3 position = transform.position;
+				position.x = parentPosition.x;
+				transform.position = position;
 				transform.Translate (Vector3.up * Time.deltaTime*10f);
 			}
 		}
@@ -290,7 +290,7 @@ public class CharacterMove : MonoBehaviour
 		if (isStorm) {
 			// Keeps windPower so the matching End call restores it. Any change addWindPower makes
 			// during the storm is overwritten at that point.
-			tempaddWind = windPower; //windPower 저장
+			savedWindPower = windPower; //windPower 저장
 			windPower *= 1f;
 		}
 	}
@@ -300,7 +300,7 @@ public class CharacterMove : MonoBehaviour
 		rightWind = true;
 		
 		if (isStorm) {
-			tempaddWind = windPower;
+			savedWindPower = windPower;
 			windPower *= 1f;
 		}
 	}
@@ -309,7 +309,7 @@ public class CharacterMove : MonoBehaviour
 	{
 		leftWind = false;
 		if (isStorm) {
-			windPower = tempaddWind;
+			windPower = savedWindPower;
 		} 
 	}
 	
@@ -317,7 +317,7 @@ public class CharacterMove : MonoBehaviour
 	{
 		rightWind = false;
 		if (isStorm) {
-			windPower = tempaddWind;
+			windPower = savedWindPower;
 		}
 	}
 	

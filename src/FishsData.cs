@@ -57,27 +57,27 @@ public class FishsData : MonoBehaviour {
 		
 		
 		int onebits = 1;
-		int effect = value;
+		int bitPosition = value;
 		
-		if (effect > 39) {
-			effect -= 39;
+		if (bitPosition > 39) {
+			bitPosition -= 39;
 			fishState = PlayerPrefs.GetInt("FishStorage3",0);
 			newFishState = PlayerPrefs.GetInt("NewFishStorage3",0);
 		}
-		else if (effect > 19) {
-			effect -= 19;
+		else if (bitPosition > 19) {
+			bitPosition -= 19;
 			fishState = PlayerPrefs.GetInt("FishStorage2",0);
 			newFishState = PlayerPrefs.GetInt("NewFishStorage2",0);
 		}
 		
 		int mask = 1;
-		for(int i=1;i<effect;i++)
+		for(int i=1;i<bitPosition;i++)
 			mask <<= 1;
 		
 		fishState |= mask;
 		
 		int mask_two = newFishState;
-		for(int i=1;i<effect;i++)
+		for(int i=1;i<bitPosition;i++)
 			mask_two >>= 1;
 		
 		// Only a fish not seen before raises the owned count and the alert.

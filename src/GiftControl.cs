@@ -138,10 +138,10 @@ public class GiftControl : MonoBehaviour {
         float x_point = -0.5f + pos * 0.3f;
         DisplayPenguin.transform.localPosition = new Vector3(x_point, 0.5f, penguin_z_pos[temp_zpoint]);
 
-        Vector3 temp_arrow_scle = DisplayPenguin.transform.localScale;
+        Vector3 penguinScale = DisplayPenguin.transform.localScale;
         // Clears any x mirroring a pooled penguin still carries.
-        temp_arrow_scle.x = Mathf.Abs(temp_arrow_scle.x);
-        DisplayPenguin.transform.localScale = temp_arrow_scle;
+        penguinScale.x = Mathf.Abs(penguinScale.x);
+        DisplayPenguin.transform.localScale = penguinScale;
     }
     void PenguinOut(GameObject DisplayPenguin)
     {
@@ -267,17 +267,17 @@ public class GiftControl : MonoBehaviour {
         }
         if (gameObject.name.Equals("Gift"))
         {
-            GameObject child1 = transform.FindChild("Penguins").gameObject;
-            GameObject child2 = transform.FindChild("dec_raft").gameObject;
+            GameObject penguinsChild = transform.FindChild("Penguins").gameObject;
+            GameObject raftChild = transform.FindChild("dec_raft").gameObject;
             b_coll.enabled = false;
-            child1.SetActive(false);
-            child2.SetActive(false);
+            penguinsChild.SetActive(false);
+            raftChild.SetActive(false);
             
 
             
             yield return new WaitForSeconds(audio.clip.length);
-            child1.SetActive(true);
-            child2.SetActive(true);
+            penguinsChild.SetActive(true);
+            raftChild.SetActive(true);
             b_coll.enabled = true;
             
 

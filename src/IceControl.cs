@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 public class IceControl : MonoBehaviour {
-    private string name = string.Empty;
+    private string piecePrefix = string.Empty;
     private const int endStage = -1;
 
     private const float PI = 3.1415927f;
@@ -39,38 +39,38 @@ public class IceControl : MonoBehaviour {
         stageIceLand = endStage;
         if (name == "ice_01") {
 
-            this.name = "ice_01_piece_";
+            this.piecePrefix = "ice_01_piece_";
             stageIceLand = 3;
 
         } else if (name == "ice_02") {
 
-            this.name = "ice_02_piece_";
+            this.piecePrefix = "ice_02_piece_";
             stageIceLand = 3;
 
         } else if (name == "ice_03") {
 
-            this.name = "ice_03_piece_";
+            this.piecePrefix = "ice_03_piece_";
 
         } else if (name == "ice_04") {
 
-            this.name = "ice_04_piece_";
+            this.piecePrefix = "ice_04_piece_";
             stageIceLand = 3;
 
         } else if (name == "ice_05") {
 
-            this.name = "ice_05_piece_";
+            this.piecePrefix = "ice_05_piece_";
 
         } else if (name == "ice_06") {
 
-            this.name = "ice_06_piece_";
+            this.piecePrefix = "ice_06_piece_";
             stageIceLand = 3;
 
         } else if (name == "ice_07") {
 
-            this.name = "ice_07_piece_";
+            this.piecePrefix = "ice_07_piece_";
 
         } else {
-            this.name = "ice_01_piece_";
+            this.piecePrefix = "ice_01_piece_";
         }
     }
 
@@ -94,7 +94,7 @@ public class IceControl : MonoBehaviour {
         if (stage < stageIceLand) {
             // Piece names are the prefix plus a two digit stage, so stage 2 on ice_01 looks up
             // "ice_01_piece_02".
-            string iceName = name + (stage.ToString("0#"));
+            string iceName = piecePrefix + (stage.ToString("0#"));
             GameObject iceStage = activatedIceland.transform.FindChild(iceName).gameObject;
             // Reparenting under GameManager takes the falling piece out of the floe, so the floe's
             // bobbing no longer carries it.

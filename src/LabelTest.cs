@@ -12,14 +12,14 @@ public class LabelTest : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		thisLabel = GetComponent<UILabel>();
-		int a = Screen.width;
-		int b = Screen.height;
+		int windowWidth = Screen.width;
+		int windowHeight = Screen.height;
 
-		int x = Screen.currentResolution.width;
-		int y = Screen.currentResolution.height;
+		int screenWidth = Screen.currentResolution.width;
+		int screenHeight = Screen.currentResolution.height;
 
 		// Window size first, then the full screen resolution, one per line.
-		sizeResult = a.ToString()+"/"+b.ToString()+'\n'+x.ToString()+"/"+y.ToString();
+		sizeResult = windowWidth.ToString()+"/"+windowHeight.ToString()+'\n'+screenWidth.ToString()+"/"+screenHeight.ToString();
 	}
 	
 	// Update is called once per frame

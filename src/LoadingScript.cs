@@ -89,9 +89,9 @@ public class LoadingScript : MonoBehaviour {
 			Debug.Log(ratio+" // "+Screen.height+" // "+Screen.width);
 			// Diagonal in inches from pixels ÷ dpi. For example, 1536×2048 at 264 dpi gives about
 			// 9.7, so it counts as a tablet.
-			double ans = (Mathf.Sqrt (Mathf.Pow (Screen.height/dpi, 2) + Mathf.Pow (Screen.width/dpi, 2)));
-			Debug.Log(ans);
-			if(ans > 7) {
+			double diagonalInches = (Mathf.Sqrt (Mathf.Pow (Screen.height/dpi, 2) + Mathf.Pow (Screen.width/dpi, 2)));
+			Debug.Log(diagonalInches);
+			if(diagonalInches > 7) {
 				Debug.Log("Tablet");
 				TempstaticMemory.isPhone = false;
 				sceneName = TempstaticMemory.sceneName = "Game_pad";

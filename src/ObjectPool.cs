@@ -521,21 +521,21 @@ public class ObjectPool : MonoBehaviour
 
     void getFishData()
     {
-        int _count = PlayerPrefs.GetInt("ownFishCount_1", 0);
+        int _byteRecord = PlayerPrefs.GetInt("ownFishCount_1", 0);
         ushort _byte = 1;
         int _maxcount = 44;
         for (int i = 0; i < _maxcount; i++)
         {
             if (i == 20) // 물고기 20개
             {
-                _count = PlayerPrefs.GetInt("ownFishCount_2", 0);
+                _byteRecord = PlayerPrefs.GetInt("ownFishCount_2", 0);
             }
             else if(i == 40) 
             {
-                _count = PlayerPrefs.GetInt("ownFishCount_3", 0);
+                _byteRecord = PlayerPrefs.GetInt("ownFishCount_3", 0);
             }
             // Only shifts the stored values; nothing is recorded from them.
-            _count >>= 1;
+            _byteRecord >>= 1;
         }
     }
     /// <summary>
@@ -545,42 +545,42 @@ public class ObjectPool : MonoBehaviour
     public void setSpecialPenguin(int value = 0)
     {
         int _key = 0;
-        int _count = PlayerPrefs.GetInt("specialPenguin", 1);
+        int _byteRecord = PlayerPrefs.GetInt("specialPenguin", 1);
 
         // Indices from 19 up are stored in the second key, shifted down so that 19 becomes bit 0.
         // For example, value 21 sets bit 2 of "specialPenguin2".
         if (value >= 19)
         {
             _key = 2;
-            _count = PlayerPrefs.GetInt("specialPenguin2", 0);
+            _byteRecord = PlayerPrefs.GetInt("specialPenguin2", 0);
             value -= 19;
         }
         else if(value >= 39)
         {
             _key = 3;
-            _count = PlayerPrefs.GetInt("specialPenguin3", 0);
+            _byteRecord = PlayerPrefs.GetInt("specialPenguin3", 0);
             value -= 39;
         }
         // Builds 1 << value by repeated doubling. For example, value 3 gives 8.
-        int _sum = 1;
+        int _bit = 1;
         for (int i = 0; i < value; i++)
         {
-            _sum <<= 1;
+            _bit <<= 1;
         }
         // OR adds the new bit without clearing the penguins already recorded, so unlocking the
         // same index twice changes nothing.
-        _count = _count | _sum;
+        _byteRecord = _byteRecord | _bit;
         if(_key == 0)
         {
-            PlayerPrefs.SetInt("specialPenguin", _count);
+            PlayerPrefs.SetInt("specialPenguin", _byteRecord);
         }
         else if(_key == 2)
         {
-            PlayerPrefs.SetInt("specialPenguin2", _count);
+            PlayerPrefs.SetInt("specialPenguin2", _byteRecord);
         }
         else if (_key == 3)
         {
-            PlayerPrefs.SetInt("specialPenguin3", _count);
+            PlayerPrefs.SetInt("specialPenguin3", _byteRecord);
         }
     }
 

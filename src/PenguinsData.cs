@@ -416,10 +416,10 @@ public class PenguinsData : MonoBehaviour
 			saveNum = PlayerPrefs.GetInt("specialPenguin3", 0);
 			temp -= 39;
 		}
-		int isFirst = 1;
+		int bitMask = 1;
 		// Builds 1 << temp one shift at a time, e.g. temp 5 gives 32.
 		for(int i = 0; i < temp; i++){
-			isFirst <<= 1;
+			bitMask <<= 1;
 		}
 		int checksaveNum = saveNum;
 		int numberOfPenguinTeam = PlayerPrefs.GetInt("OwnPenguinTeam", 1);
@@ -432,7 +432,7 @@ public class PenguinsData : MonoBehaviour
 			PlayerPrefs.SetInt("OwnPenguinTeam", ++numberOfPenguinTeam);
 		}
 		// Or-ing keeps every earlier bit and is a no-op if this one is already set.
-		saveNum |= isFirst;
+		saveNum |= bitMask;
 		if (kind == 0) {
 			PlayerPrefs.SetInt ("specialPenguin", saveNum);		
 		}else if(kind == 2){

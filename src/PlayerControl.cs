@@ -209,8 +209,8 @@ public class PlayerControl : MonoBehaviour {
                 stormWind = true;
 
                 //폭풍은 양 사이드에서 모두 분다.
-                int rand_direction = UnityEngine.Random.Range(0, 2);
-                if (rand_direction == 0) {
+                int direction = UnityEngine.Random.Range(0, 2);
+                if (direction == 0) {
                     //좌표이동 및 바람속도4배, 유지시간 3초로 진행
                     StartCoroutine(WindAttack('l'));
                 } else {
@@ -345,8 +345,8 @@ public class PlayerControl : MonoBehaviour {
     void VelocityClear() {
         //첫 방향으로 정해준 vel Vector3.zero로 초기화.
         for (int i = 0; i < transform.childCount; i++) {
-            GameObject gameObject = transform.GetChild(i).gameObject;
-            Rigidbody rigidbody = gameObject.GetComponent<Rigidbody>();
+            GameObject penguin = transform.GetChild(i).gameObject;
+            Rigidbody rigidbody = penguin.GetComponent<Rigidbody>();
             rigidbody.velocity = Vector3.zero;
         }
     }
@@ -536,12 +536,12 @@ public class PlayerControl : MonoBehaviour {
             velocity += go.GetComponent<Rigidbody> ().velocity;
 		}
 		// The mean of the penguins in boids; with none, both stay at zero.
-		float flockSize = Mathf.Max(boids.Count, 1);
-		flockCenter = center / flockSize;
+		float boidCount = Mathf.Max(boids.Count, 1);
+		flockCenter = center / boidCount;
 		flockCenter.y = 0;
 
 		velocity.y = 0;
-		flockVelocity = velocity / flockSize;
+		flockVelocity = velocity / boidCount;
 		}
 	}
 

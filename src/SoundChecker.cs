@@ -48,13 +48,13 @@ public class SoundChecker : MonoBehaviour {
 	/// "Game_pad" scenes.
 	/// </summary>
 	public void SoundControl(int value) {
-		AudioListener my = gameObject.GetComponent<AudioListener>();
+		AudioListener listener = gameObject.GetComponent<AudioListener>();
 		if (value == TRUE) {
-			my.enabled	= true;
+			listener.enabled	= true;
 			if (Application.loadedLevelName == "Game" || Application.loadedLevelName == "Game_pad")
 				soundObj.SetActive(true);
 		} else {
-			my.enabled = false;
+			listener.enabled = false;
 			if (Application.loadedLevelName == "Game" || Application.loadedLevelName == "Game_pad")
 				soundObj.SetActive(false);
 

@@ -45,7 +45,7 @@ public class StartButton : MonoBehaviour
 		// A rand of 0 to 99 picks the layout: below 40 only the start button, 40 to 49 Review, 50
 		// to 89 Reward (20), 90 to 99 Gift (10).
 		int rand = UnityEngine.Random.Range(0,100);
-		int number = PlayerPrefs.GetInt("GameCount",0);
+		int gameCount = PlayerPrefs.GetInt("GameCount",0);
 		int appRun = PlayerPrefs.GetInt("AppRunCount",0);
 		duckCount = _RewardButton.FindChild("count").GetComponent<UILabel>();
 		duckCount.gameObject.SetActive(true);
@@ -54,14 +54,14 @@ public class StartButton : MonoBehaviour
 		// first app run, odd game counts from 5 up never show an offer.
 		if(appRun>1)
 		{
-			if(number!= 0 && number%2==0 && rand==2)
+			if(gameCount!= 0 && gameCount%2==0 && rand==2)
 			{
 				rand = 0;
 			}
 		}
 		else
 		{
-			if(number >= 5  && number%2==1)
+			if(gameCount >= 5  && gameCount%2==1)
 			{
 				rand = 0;
 			}

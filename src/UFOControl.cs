@@ -26,7 +26,7 @@ public class UFOControl : MonoBehaviour {
 	public AudioClip downAudio;
 	public AudioClip clickAudio;
 	
-	List<GameObject> catchedUFO;
+	List<GameObject> catchedPenguins;
 	
 	BoxCollider coll;
 
@@ -36,7 +36,7 @@ public class UFOControl : MonoBehaviour {
 	public BoxCollider eater;
     void Awake()
     {
-		catchedUFO = new List<GameObject>();
+		catchedPenguins = new List<GameObject>();
 		maxCathcedCount = 10;
 		
 		GetComponent<AudioSource> ().volume = PlayerPrefs.GetInt ("sound", 1) * 0.7f;
@@ -95,7 +95,7 @@ public class UFOControl : MonoBehaviour {
 	{
 		successCount = 0;
 		isCatched = false;
-		catchedUFO = new List<GameObject>();
+		catchedPenguins = new List<GameObject>();
 		GetComponent<AudioSource>().enabled = true;
 		coll = GetComponent<BoxCollider>();
 		coll.enabled = false;
@@ -135,7 +135,7 @@ public class UFOControl : MonoBehaviour {
 	void forcedPool()
 	{
 		StopCoroutine ("DelayUFO");
-		catchedUFO = null;
+		catchedPenguins = null;
 		ObjectPool.getInstance ().PoolObject (transform.parent.gameObject);
 	}
 	
@@ -169,7 +169,7 @@ public class UFOControl : MonoBehaviour {
 	
 	void Catch(GameObject penguin)
 	{
-		catchedUFO.Add(penguin);
+		catchedPenguins.Add(penguin);
 		penguin.GetComponent<CharacterMove>().SendMessage("UfoCatchProcess", SendMessageOptions.DontRequireReceiver);
 		
 		Vector3 pos = penguin.transform.position;
@@ -203,13 +203,13 @@ public class UFOControl : MonoBehaviour {
 	{
 		coll.enabled = false;
 		// Each penguin gets UfoCatchFailed before removal; an empty list sends nothing.
-		while(catchedUFO.Count > 0)
+		while(catchedPenguins.Count > 0)
 		{
-			GameObject obj = catchedUFO[0];
+			GameObject obj = catchedPenguins[0];
 			obj.GetComponent<CharacterMove>().SendMessage("UfoCatchFailed", SendMessageOptions.DontRequireReceiver);
-			catchedUFO.Remove(obj);
+			catchedPenguins.Remove(obj);
 		}
-		catchedUFO.Clear ();
+		catchedPenguins.Clear ();
 	}
 
 	void OutSound()
@@ -231,6 +231,6 @@ public class UFOControl : MonoBehaviour {
 	}
 	bool isFullCatched()
 	{
-		return catchedUFO.Count == maxCathcedCount;
+		return catchedPenguins.Count == maxCathcedCount;
 	}
 }

@@ -47,7 +47,7 @@ public class penguinPanel : MonoBehaviour{
                     tempGo.GetComponent<UICenterOnClick>().center(); 
                 }
             }else{
-                UISprite atlaseChange = transform.GetChild(i).FindChild("Image").GetComponent<UISprite>();
+                UISprite teamImage = transform.GetChild(i).FindChild("Image").GetComponent<UISprite>();
                 
                 if( selectNumber+1 == i ){
                     
@@ -60,13 +60,13 @@ public class penguinPanel : MonoBehaviour{
                     if(i<32) { tempGo.GetComponent<UICenterOnClick>().center();  } 
                     else transform.GetChild(31).GetComponent< UICenterOnClick >().center();
                 }
-                atlaseChange.spriteName = tempGo.name+"_1";
-                atlaseChange.MakePixelPerfect();
+                teamImage.spriteName = tempGo.name+"_1";
+                teamImage.MakePixelPerfect();
                 
-                if( i == 1 || i == 4 ) atlaseChange.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
-                if( i == 14) atlaseChange.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
+                if( i == 1 || i == 4 ) teamImage.transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+                if( i == 14) teamImage.transform.localScale = new Vector3(1.3f, 1.3f, 1.3f);
                 // Z scale of zero here differs from the uniform scales above.
-                if( i == 24 || i == 26) atlaseChange.transform.localScale = new Vector3(0.55f, 0.55f, 0.0f);
+                if( i == 24 || i == 26) teamImage.transform.localScale = new Vector3(0.55f, 0.55f, 0.0f);
                 
                 
                 // Child 0 is never added, so penguins holds exactly maxPenguinNumber entries.

@@ -42,7 +42,7 @@ public class skinController : MonoBehaviour {
 	void SkinInitProcess() {
 		
 		int ownSkinCount = 0;
-		int skinAlramNumber = TempstaticMemory.skinNumber;
+		int skinNumber = TempstaticMemory.skinNumber;
 		ownSkins = new ArrayList();
 		
 		 MapsData map_data = MapsData.getInstance();
@@ -55,7 +55,7 @@ public class skinController : MonoBehaviour {
 		tempGo.transform.FindChild("Name").GetComponent<UILabel>().text = map_data.MapsName(0);
 		
 		
-		if(skinAlramNumber == 0 )
+		if(skinNumber == 0 )
 		{
 			tempGo.transform.FindChild("Name").GetComponent<UILabel>().color = Color.yellow;
 			changeSkinBack.atlas = bg_Atlas_2;
@@ -99,7 +99,7 @@ public class skinController : MonoBehaviour {
 				ownSkinCount ++;
 				
 				// skinNumber is 1-based for skins[]; 0 means the default sky.
-				if( skinAlramNumber - 1 == i  ) {
+				if( skinNumber - 1 == i  ) {
 					locked.gameObject.SetActive(true);
 					
 					GameObject factoryThumbnail = null;
@@ -107,11 +107,11 @@ public class skinController : MonoBehaviour {
 					go.GetComponent<UICenterOnClick>().center();
 					// Nine backgrounds per atlas: 1-9 in _01, 10-18 in _02, 19-27 in _03, 28 on in
 					// _04.
-					if( skinAlramNumber < 10 ) {
+					if( skinNumber < 10 ) {
 						factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_01");
-					}else if(  skinAlramNumber < 19 ) {
+					}else if(  skinNumber < 19 ) {
 						factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_02");
-					}else if(  skinAlramNumber < 28 ) {
+					}else if(  skinNumber < 28 ) {
 						factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_03");
 					}else {
 						factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_04");
@@ -122,7 +122,7 @@ public class skinController : MonoBehaviour {
 					
 					changeSkinBack.atlas = factoryThumbnail.GetComponent<UIAtlas>();
 					// Sprite names use two digits, e.g. 7 gives "bg_07".
-					changeSkinBack.spriteName = "bg_"+skinAlramNumber.ToString("0#");
+					changeSkinBack.spriteName = "bg_"+skinNumber.ToString("0#");
 					go.transform.FindChild("Name").GetComponent<UILabel>().color = Color.yellow;
 					apply_local_x = go.transform.localPosition.x;
 				}else {
@@ -154,29 +154,29 @@ public class skinController : MonoBehaviour {
 		
 		int index = int.Parse(go.name.Split('_')[1]);
 		string spriteName = "location_items_"+index.ToString("0#");
-		string name = go.transform.FindChild("Name").GetComponent<UILabel>().text;
+		string skinName = go.transform.FindChild("Name").GetComponent<UILabel>().text;
 		
-		buypopupController.setSkinData(name , spriteName, index);
+		buypopupController.setSkinData(skinName , spriteName, index);
 	}
     
 	void SelectSkin(GameObject go) { // 적용
-		int preSkinAlramNumber 		= TempstaticMemory.skinNumber;
+		int previousSkinNumber 		= TempstaticMemory.skinNumber;
 		
 		GameObject preSkin0 = transform.FindChild("Skin_00").gameObject;
 		// Unmarks the previous choice first; index-1 maps skinNumber onto skins[].
-		if( preSkinAlramNumber == 0 ) {
+		if( previousSkinNumber == 0 ) {
 			preSkin0.transform.FindChild("lock").gameObject.SetActive(false);
 			preSkin0.transform.FindChild("Name").GetComponent<UILabel>().color = Color.white;
 		}else {
-			GameObject preSkinGo 		= skins[preSkinAlramNumber-1];
+			GameObject preSkinGo 		= skins[previousSkinNumber-1];
 			
 			preSkinGo.transform.FindChild("lock").gameObject.SetActive(false);
 			preSkinGo.transform.FindChild("Name").GetComponent<UILabel>().color = Color.white;
 		}
 		
-		int goThumnbAlramNumber 	= int.Parse(go.name.Split('_')[1]);
+		int selectedSkinNumber 	= int.Parse(go.name.Split('_')[1]);
 		
-		if( goThumnbAlramNumber == 0 ) {
+		if( selectedSkinNumber == 0 ) {
 			preSkin0.transform.FindChild("Name").GetComponent<UILabel>().color = Color.yellow;
 			
 			changeSkinBack.atlas = bg_Atlas_2;
@@ -195,11 +195,11 @@ public class skinController : MonoBehaviour {
 			
 			GameObject factoryThumbnail = null;
             
-			if( goThumnbAlramNumber < 10 ) {
+			if( selectedSkinNumber < 10 ) {
 				factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_01");
-			}else if(  goThumnbAlramNumber < 19 ) {
+			}else if(  selectedSkinNumber < 19 ) {
 				factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_02");
-			}else if(  goThumnbAlramNumber < 28 ) {
+			}else if(  selectedSkinNumber < 28 ) {
 				factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_03");
 			}else {
 				factoryThumbnail = (GameObject)Resources.Load("003_Atlas/Location/Location_bg_Atlas/location_bg_04");
@@ -210,7 +210,7 @@ public class skinController : MonoBehaviour {
 			go.transform.FindChild("lock").gameObject.SetActive(true);
 			go.transform.FindChild("Name").GetComponent<UILabel>().color = Color.yellow;
 			
-			changeSkinBack.spriteName = "bg_" + goThumnbAlramNumber.ToString("0#");
+			changeSkinBack.spriteName = "bg_" + selectedSkinNumber.ToString("0#");
 			if(Application.loadedLevelName.Equals("ETC_Scene")){
 				changeSkinBack.SetDimensions(658, 470);
 			}else{
@@ -219,7 +219,7 @@ public class skinController : MonoBehaviour {
 		}
 		
 		// Assignment inside the call updates the shared value and the stored one together.
-		PlayerPrefs.SetInt("skinNumber", TempstaticMemory.skinNumber = goThumnbAlramNumber);
+		PlayerPrefs.SetInt("skinNumber", TempstaticMemory.skinNumber = selectedSkinNumber);
 		
 		
 		Resources.UnloadUnusedAssets();
