@@ -53,11 +53,11 @@ public class FishMove : MonoBehaviour {
 		int randDir = Random.Range (0, 2);// 0 left, 1 right
 		float randY = Random.Range (-17f, -10f);
 		if(randDir == 0){
-			transform.localPosition = new Vector3(leftX, randY, 0);
+			transform.localPosition = new Vector3(leftX, randY, constantZ);
 			
 			transform.localEulerAngles = rightRotate;
 		}else {
-			transform.localPosition = new Vector3(rightX, randY, 0);
+			transform.localPosition = new Vector3(rightX, randY, constantZ);
 			transform.localEulerAngles = Vector3.zero;
 		}
 	}

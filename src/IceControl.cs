@@ -6,7 +6,6 @@ public class IceControl : MonoBehaviour {
     private string piecePrefix = string.Empty;
     private const int endStage = -1;
 
-    private const float PI = 3.1415927f;
     public bool isUp = true;
     public float _time = 0.5f;
     private bool oneEffectTrigger = true;
@@ -187,9 +186,9 @@ public class IceControl : MonoBehaviour {
         if (TempstaticMemory.isGameStart) {
             //각도를 증가 시키면서 계속 더한다. Update문을 기준은 정밀도가 떨어지니, 60FPS단위의 시간을 기준으로 한다.
             move_Y += Time.fixedDeltaTime * _time;
-            //사인값은 ±1 사이를 왕복하므로 진폭은 미리 정해둔 值로 구한다.
+            //사인값은 ±1 사이를 왕복하므로 진폭은 미리 정해둔 값으로 구한다.
             Vector3 temp = transform.localPosition;
-            temp.y = Mathf.Sin(move_Y * PI) * y_max;
+            temp.y = Mathf.Sin(move_Y * Mathf.PI) * y_max;
             transform.localPosition = temp;
 
             // Near the bottom of a bob a check is dropped, so a check in that frame shows no dive

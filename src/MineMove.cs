@@ -69,11 +69,11 @@ public class MineMove : MonoBehaviour {
 		// Picks a random spawn slot: 5 slots on phone and 6 on pad. The upper bound of
 		// Random.Range matches each array's length.
 		if(TempstaticMemory.isPhone){
-			int rand = Random.Range(0, 5);
+			int rand = Random.Range(0, appear_pos_x_phone.Length);
 			transform.localPosition = new Vector3 (appear_pos_x_phone[rand], y_constant, 5.9f);
 			
 		} else {
-			int rand = Random.Range(0, 6);
+			int rand = Random.Range(0, appear_pos_x_pad.Length);
 			transform.localPosition = new Vector3 (appear_pos_x_pad[rand], y_constant, 5.9f);
 		}
 		if (TempstaticMemory.isFirstInstall) {

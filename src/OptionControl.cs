@@ -110,14 +110,14 @@ public class OptionControl : MonoBehaviour {
 				// touch.
 				if(PlayerPrefs.GetInt("touch",TRUE)==FALSE)
 				{
-					PlayerPrefs.SetInt("touch",1);	
+					PlayerPrefs.SetInt("touch",TRUE);	
 					touchControl.SendMessage("SwitchTouch",true,SendMessageOptions.DontRequireReceiver);		//터치 조작체계 사용
 					controlToggle.value = false;
 					go.transform.FindChild("Background").gameObject.SetActive(true);
 				}
 				else	
 				{
-					PlayerPrefs.SetInt("touch",0);
+					PlayerPrefs.SetInt("touch",FALSE);
 					touchControl.SendMessage("SwitchTouch",false,SendMessageOptions.DontRequireReceiver);		//Acceleration 사용
 					controlToggle.value=true;
 					go.transform.FindChild("Background").gameObject.SetActive(false);

@@ -26,7 +26,7 @@ public class SoundChecker : MonoBehaviour {
 	}
 	// Use this for initialization
 	void Start () {
-		int sound = PlayerPrefs.GetInt("sound", 1);
+		int sound = PlayerPrefs.GetInt("sound", TRUE);
 		SoundControl(sound);
 	}
 	

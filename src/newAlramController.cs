@@ -16,18 +16,18 @@ public class newAlramController : MonoBehaviour {
 	/// </summary>
 	private void OnEnable() {
 
-		if (PlayerPrefs.GetInt ("penguinAlram", 0) == TRUE) {
+		if (PlayerPrefs.GetInt ("penguinAlram", FALSE) == TRUE) {
 			penguin.SetActive(true);	
 		}
 		else
 			penguin.SetActive(false);
 
-		if (PlayerPrefs.GetInt ("skinAlram", 0) == TRUE) {
+		if (PlayerPrefs.GetInt ("skinAlram", FALSE) == TRUE) {
 			location.SetActive(true);	
 		}
 		else
 			location.SetActive(false);
-		if (PlayerPrefs.GetInt ("fishAlram", 0) == TRUE) {
+		if (PlayerPrefs.GetInt ("fishAlram", FALSE) == TRUE) {
 			fish.SetActive(true);	
 		}
 		else
