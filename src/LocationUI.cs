@@ -24,9 +24,6 @@ public class LocationUI : MonoBehaviour {
 	void Awake (){
 		// Runs in Awake so positions are set before any Start reads them.
 		SwitchPhoneAndPad( TempstaticMemory.isPhone );
-		
-		
-		
 	}
 	// Use this for initialization
 	void Start () {
@@ -71,7 +68,6 @@ public class LocationUI : MonoBehaviour {
 			context.localPosition = new Vector2( 0f, 0f );
 			
 			popupButton.transform.localScale = new Vector3(1, 1, 1);
-			
 			
 		}
 		else

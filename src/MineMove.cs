@@ -66,8 +66,7 @@ public class MineMove : MonoBehaviour {
 		
 		BuoyanceSet();
 		
-		// Picks a random spawn slot: 5 slots on phone and 6 on pad. The upper bound of
-		// Random.Range matches each array's length.
+		// Picks a random spawn slot: 5 slots on phone and 6 on pad.
 		if(TempstaticMemory.isPhone){
 			int rand = Random.Range(0, appear_pos_x_phone.Length);
 			transform.localPosition = new Vector3 (appear_pos_x_phone[rand], y_constant, 5.9f);

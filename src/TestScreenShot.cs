@@ -177,7 +177,6 @@ public class TestScreenShot : MonoBehaviour {
 			Debug.Log(e.Message);
 		}
 		
-		
 		string _shareMessage= "Share File";
 		
 	    AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");

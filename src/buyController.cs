@@ -44,8 +44,6 @@ public class buyController : MonoBehaviour {
 		skinIndex = index;
 	}
 	
-	
-	
 	void ButtonAction(GameObject go)
 	{
 		switch( go.name )
