@@ -87,8 +87,8 @@ public class IceControl : MonoBehaviour {
                 Rigidbody finalIceRigid = finalIce.AddComponent<Rigidbody>();
                 finalIceRigid.drag = 1.0f;
                 finalIceRigid.useGravity = true;
-                return;
             }
+            return;
         }
         if (stage < stageIceLand) {
             // Piece names are the prefix plus a two digit stage, so stage 2 on ice_01 looks up

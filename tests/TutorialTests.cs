@@ -123,5 +123,10 @@ public class TutorialTests
 		Assert.Null(App.Find("ice_01_piece_02").transform.parent);
 		Assert.Equal(3, TempstaticMemory.iceStageCount);
 		Assert.Equal(0, StandIn.ErrorCount);
+
+		// Paused as after the tapped mine, explosions past the sixth drop nothing and log no error.
+		manager.SendMessage("TutoPause");
+		for (int i = 0; i < 6; i++) manager.SendMessage("IslandSmall", true);
+		Assert.Equal(0, StandIn.ErrorCount);
 	}
 }
